@@ -1,0 +1,57 @@
+/*
+ * Stretches the attached sprite once at start by setting its x scale to the sprite's world width
+ * divided by the camera's visible world width, and keeps the other axes.
+ */
+using UnityEngine;
+
+
+
+public class BottomView : MonoBehaviour
+
+{
+
+  private SpriteRenderer sr;
+
+  private float width;
+
+  private float worldHeight;
+
+  private float worldWidth;
+
+
+
+  // Start is called before the first frame update
+
+  void Start()
+
+  {
+
+    ResizeSpriteToScree();
+
+  }
+
+
+
+  private void ResizeSpriteToScree()
+
+  {
+
+    sr = GetComponent<SpriteRenderer>();
+
+    var  temp = transform.localScale;
+
+    width = sr.bounds.size.x;
+
+    worldHeight = Camera.main.orthographicSize * 2;
+
+    // With orthographicSize 5 on a 1920 by 1080 screen, the height is 10 units and the width is
+    // about 17.78.
+    worldWidth = worldHeight * Screen.width / Screen.height;
+
+    temp.x = width / worldWidth;
+
+    transform.localScale = temp;
+
+  }
+
+}

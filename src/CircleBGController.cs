@@ -1,0 +1,34 @@
+/*
+ * Accumulates a Z angle each frame by speed degrees per frame. It rises when isClockwise is set
+ * and falls otherwise, wrapping into 0–360.
+ */
+using UnityEngine;
+
+public class CircleBGController : MonoBehaviour
+{
+    public float speed;
+    public bool isClockwise;
+    private float rotationZ;
+    private void Update()
+    {
+        if(isClockwise)
+        {
+            rotationZ += speed;
+            if (rotationZ >360)
+            {
+                rotationZ -= 360;
+            }
+        }
+        if (!isClockwise)
+        {
+            rotationZ -= speed;
+            if (rotationZ < 0)
+            {
+                rotationZ += 360;
+            }
+        }
+
+        Quaternion quat = Quaternion.Euler(0, 0, rotationZ);
+
+    }
+}

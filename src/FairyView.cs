@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class FairyView : MonoBehaviour
+{
+    public int id;
+}

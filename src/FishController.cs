@@ -1,0 +1,7 @@
+using DG.Tweening;
+using Unicorn;
+using UnityEngine;
+
+public class FishController : MonoBehaviour
+{
+}

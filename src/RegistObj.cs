@@ -1,0 +1,6 @@
+public class RegistObj
+{
+    public string username;
+    public string password;
+    public string password2;
+}

@@ -1,0 +1,6 @@
+public class ValueAction
+{
+    public string action;
+    public int value;
+    public string type;
+}
