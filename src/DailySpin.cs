@@ -44,6 +44,18 @@ public class DailySpin : ManualSingletonMono<DailySpin>
         isSpinning = false;
     }
 
+    void Update()
+    {
+        if (isSpinning)
+        {
+            DailySpinControll();
+        }
+        if (isSpinning2)
+        {
+            MermaidSpinControll();
+        }
+    }
+
     void DailySpinControll()
     {
 

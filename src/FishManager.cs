@@ -605,7 +605,7 @@ public class FishManager : ManualSingletonMono<FishManager>
 
         secondsTime = (int)sec;
     }
-    private void RemoveTaskOnBoard()
+    public void RemoveTaskOnBoard()
     {
         foreach (GameObject go in new List<GameObject>(currentTaskList))
         {

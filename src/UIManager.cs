@@ -124,7 +124,7 @@ public class UIManager : ManualSingletonMono<UIManager>
         }
     }
 
-    private void CheckLastTimePlayFairyInUse()
+    public void CheckLastTimePlayFairyInUse()
     {
 
         fisrtTimeFairy = true;
@@ -179,7 +179,7 @@ public class UIManager : ManualSingletonMono<UIManager>
     public void RateApp()
     {
         btnOk = new ButtonOption();
-        if (LanguageManager.instance.language == Language.Vietnamese)
+        if (LanguageManager.instance.language == LANGUAGE.VIETNAMESE)
         {
             btnOk.ButtonName = "Muốn";
             btnOk.ButtonOnClick = () => {
@@ -328,7 +328,7 @@ public class UIManager : ManualSingletonMono<UIManager>
             isBacked = false;
         };
 
-        if (LanguageManager.instance.language == Language.Vietnamese)
+        if (LanguageManager.instance.language == LANGUAGE.VIETNAMESE)
         {
             PopupManager.Instance.MessageBox(TextManager.instance.videoRewardMessage, "Bạn muốn quay lại màn hình chính?", btnCancel, btnOk);
         }

@@ -139,7 +139,7 @@ public class WeaponItemController : MonoBehaviour
                             {
                                 ButtonOption okButton = new ButtonOption();
 
-                                if (LanguageManager.instance.language == PopupGroup.VIETNAMESE)
+                                if (LanguageManager.instance.language == LANGUAGE.VIETNAMESE)
                                 {
                                     okButton.ButtonName = "Đóng";
                                 }
@@ -153,7 +153,7 @@ public class WeaponItemController : MonoBehaviour
                                     PopupManager.Instance.HidePopup();
                                 };
 
-                                if (LanguageManager.instance.language == PopupGroup.VIETNAMESE)
+                                if (LanguageManager.instance.language == LANGUAGE.VIETNAMESE)
                                 {
                                     PopupManager.Instance.MessageBox("Thông báo", "Bạn phải mở khóa " + listWeaponData.listWeaponItem[itemID - 1].name + " trước", new ButtonOption[] { okButton });
                                 }
@@ -167,7 +167,7 @@ public class WeaponItemController : MonoBehaviour
                         {
                             ButtonOption okButton = new ButtonOption();
 
-                            if (LanguageManager.instance.language == PopupGroup.VIETNAMESE)
+                            if (LanguageManager.instance.language == LANGUAGE.VIETNAMESE)
                             {
                                 okButton.ButtonName = "Đóng";
                             }
@@ -181,7 +181,7 @@ public class WeaponItemController : MonoBehaviour
                                 PopupManager.Instance.HidePopup();
                             };
 
-                            if (LanguageManager.instance.language == PopupGroup.VIETNAMESE)
+                            if (LanguageManager.instance.language == LANGUAGE.VIETNAMESE)
                             {
                                 PopupManager.Instance.MessageBox("Thông báo", "Bạn không đủ vàng để mua!", new ButtonOption[] { okButton });
                             }
@@ -226,7 +226,7 @@ public class WeaponItemController : MonoBehaviour
                             {
                                 ButtonOption okButton = new ButtonOption();
 
-                                if (LanguageManager.instance.language == PopupGroup.VIETNAMESE)
+                                if (LanguageManager.instance.language == LANGUAGE.VIETNAMESE)
                                 {
                                     okButton.ButtonName = "Đóng";
                                 }
@@ -240,7 +240,7 @@ public class WeaponItemController : MonoBehaviour
                                     PopupManager.Instance.HidePopup();
                                 };
 
-                                if (LanguageManager.instance.language == PopupGroup.VIETNAMESE)
+                                if (LanguageManager.instance.language == LANGUAGE.VIETNAMESE)
                                 {
                                     PopupManager.Instance.MessageBox("Thông báo", "Bạn phải mở khóa " + listWeaponData.listWeaponItem[itemID - 1].name + " trước", new ButtonOption[] { okButton });
                                 }
@@ -254,7 +254,7 @@ public class WeaponItemController : MonoBehaviour
                         {
                             ButtonOption okButton = new ButtonOption();
 
-                            if (LanguageManager.instance.language == PopupGroup.VIETNAMESE)
+                            if (LanguageManager.instance.language == LANGUAGE.VIETNAMESE)
                             {
                                 okButton.ButtonName = "Đóng";
                             }
@@ -268,7 +268,7 @@ public class WeaponItemController : MonoBehaviour
                                 PopupManager.Instance.HidePopup();
                             };
 
-                            if (LanguageManager.instance.language == PopupGroup.VIETNAMESE)
+                            if (LanguageManager.instance.language == LANGUAGE.VIETNAMESE)
                             {
                                 PopupManager.Instance.MessageBox("Thông báo", "Bạn không đủ kim cương để mua!", new ButtonOption[] { okButton });
                             }
@@ -321,7 +321,7 @@ public class WeaponItemController : MonoBehaviour
                             {
                                 ButtonOption okButton = new ButtonOption();
 
-                                if (LanguageManager.instance.language == PopupGroup.VIETNAMESE)
+                                if (LanguageManager.instance.language == LANGUAGE.VIETNAMESE)
                                 {
                                     okButton.ButtonName = "Đóng";
                                 }
@@ -335,7 +335,7 @@ public class WeaponItemController : MonoBehaviour
                                     PopupManager.Instance.HidePopup();
                                 };
 
-                                if (LanguageManager.instance.language == PopupGroup.VIETNAMESE)
+                                if (LanguageManager.instance.language == LANGUAGE.VIETNAMESE)
                                 {
                                     PopupManager.Instance.MessageBox("Thông báo", "Bạn phải mở khóa " + listWeaponData.listWeaponItem[itemID - 1].name + " trước", new ButtonOption[] { okButton });
                                 }
@@ -349,7 +349,7 @@ public class WeaponItemController : MonoBehaviour
                         {
                             ButtonOption okButton = new ButtonOption();
 
-                            if (LanguageManager.instance.language == PopupGroup.VIETNAMESE)
+                            if (LanguageManager.instance.language == LANGUAGE.VIETNAMESE)
                             {
                                 okButton.ButtonName = "Đóng";
                             }
@@ -363,7 +363,7 @@ public class WeaponItemController : MonoBehaviour
                                 PopupManager.Instance.HidePopup();
                             };
 
-                            if (LanguageManager.instance.language == PopupGroup.VIETNAMESE)
+                            if (LanguageManager.instance.language == LANGUAGE.VIETNAMESE)
                             {
                                 PopupManager.Instance.MessageBox("Thông báo", "Bạn không đủ mảnh hồn boss để mua!", new ButtonOption[] { okButton });
                             }

@@ -1,0 +1,7 @@
+public enum BossType
+{
+    SUMMON1,
+    SUMMON2,
+    SUMMON3,
+    SUMMON4
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ButtonOption
+{
+    public string ButtonName;
+    public System.Action ButtonOnClick;
+    public Color ButtonNameColor = Color.black;
+    public Color ButtonBackgroundColor = Color.white;
+}

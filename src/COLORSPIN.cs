@@ -1,0 +1,8 @@
+public enum COLORSPIN
+{
+    RED,
+    BLUE,
+    PURPLE,
+    GREEN,
+    YELLOW
+}

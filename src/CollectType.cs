@@ -1,0 +1,5 @@
+public enum CollectType
+{
+    ByBought,
+    ByCrack
+}

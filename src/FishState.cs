@@ -1,0 +1,5 @@
+public enum FishState
+{
+    SWIMING,
+    DIED
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GameConfig : ManualSingletonMono<GameConfig>
+{
+    public bool isActiveRecharge;
+}

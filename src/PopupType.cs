@@ -1,0 +1,22 @@
+public enum PopupType
+{
+    MessageBox,
+    Setting,
+    Charge,
+    DailySpin,
+    LuckySpin,
+    IntroduceBOSS,
+    IntroduceFairy,
+    LoadingMap,
+    Recharge,
+    Task,
+    BOSS,
+    Store,
+    Upgrade,
+    FairySelect,
+    ActiveFairy,
+    LOADING,
+    FairyDetail,
+    Minigame,
+    SMS
+}

@@ -1,0 +1,5 @@
+public enum RotateDirection
+{
+    Clockwise,
+    Counter_Clockwise
+}

@@ -1,0 +1,6 @@
+public enum State
+{
+    UNCOMPLETED,
+    COMPLETED,
+    REWARDED
+}

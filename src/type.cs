@@ -1,0 +1,6 @@
+public enum type
+{
+    none,
+    add,
+    done
+}
