@@ -254,7 +254,7 @@ namespace UnityEngine
             {
                 if (b.started && b.enabled && b.go.activeInHierarchy && !b.destroyed) Call(b, "Update");
             }
-            foreach (Rigidbody2D body in Live().OfType<Rigidbody2D>())
+            foreach (Rigidbody2D body in All().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody2D>()).ToList())
             {
                 body.transform.position += (Vector3)(body.velocity * Step);
             }
