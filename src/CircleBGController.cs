@@ -1,5 +1,5 @@
 /*
- * Accumulates a Z angle each frame by speed degrees per frame. It rises when isClockwise is set
+ * Turns its object about Z by speed degrees per frame. The angle rises when isClockwise is set
  * and falls otherwise, wrapping into 0–360.
  */
 using UnityEngine;
@@ -29,6 +29,7 @@ public class CircleBGController : MonoBehaviour
         }
 
         Quaternion quat = Quaternion.Euler(0, 0, rotationZ);
+        transform.rotation = quat;
 
     }
 }

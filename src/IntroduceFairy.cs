@@ -94,7 +94,7 @@ public class IntroduceFairy : PopupBase
 
         txtTitleDescriptionAquarius.text = TextManager.instance.fairyDescription;
         txtNameAquarius.text = TextManager.instance.fairyAquariusName;
-        txtDescriptionAquarius.text = TextManager.instance.fairyAriesDes;
+        txtDescriptionAquarius.text = TextManager.instance.fairyAquariusDes;
 
         txtTitleDescriptionPisces.text = TextManager.instance.fairyDescription;
         txtNamePisces.text = TextManager.instance.fairyPiscesName;
@@ -126,7 +126,7 @@ public class IntroduceFairy : PopupBase
 
         txtTitleDescriptionLibra.text = TextManager.instance.fairyDescription;
         txtNameLibra.text = TextManager.instance.fairyLibraName;
-        txtDescriptionLibra.text = TextManager.instance.fairyVirgoDes;
+        txtDescriptionLibra.text = TextManager.instance.fairyLibraDes;
 
         txtTitleDescriptionScorpius.text = TextManager.instance.fairyDescription;
         txtNameScorpius.text = TextManager.instance.fairyScorpiusName;
