@@ -159,6 +159,7 @@ public static class Scenes
         TutorialManager tutorial = Kit.Child(canvas, "TutorialManager").AddComponent<TutorialManager>();
         tutorial.btnFairy = ui.fairySelectBtn.gameObject;
         tutorial.btnBossInGame = ui.btnBossProcess.gameObject;
+        tutorial.blackBoard = ui.blackPanel;
         Kit.Fill(tutorial);
         StoreUIManager store = Kit.Fill(Kit.Apply(Kit.Child(canvas, "StoreUIManager").AddComponent<StoreUIManager>()));
         store.powerSlider.maxValue = Weapon.MAX_POWER_LEVEL;
