@@ -156,6 +156,8 @@ public static class Scenes
         UIManager ui = Kit.Apply(Kit.Child(canvas, "UIManager").AddComponent<UIManager>());
         ui.admobManager = admob;
         Kit.Fill(ui);
+        ui.mapValueImg.fillAmount = 0;
+        ui.powerValueImg.fillAmount = 0;
         TutorialManager tutorial = Kit.Child(canvas, "TutorialManager").AddComponent<TutorialManager>();
         tutorial.btnFairy = ui.fairySelectBtn.gameObject;
         tutorial.btnBossInGame = ui.btnBossProcess.gameObject;

@@ -72,6 +72,7 @@ public class BossView : MonoBehaviour
         }
 
         goldShooted = 0;
+        healthy = ManualSingletonMono<BossManager>.Instance.healthyOfBoss[bossId];
 
         StartCoroutine(CountDown());
         StartCoroutine(DelayAttack());
@@ -389,7 +390,7 @@ public class BossView : MonoBehaviour
         else
         {
             Unicorn.CoinManager.Instance.AddCoins((int)(goldShooted * 1.1f));
-            goldShooted += goldShooted;
+            goldShooted = (int)(goldShooted * 1.1f);
         }
         ButtonOption button1 = new ButtonOption();
         button1.ButtonName = "Đóng";

@@ -375,6 +375,7 @@ public class FishManager : ManualSingletonMono<FishManager>
                 UIManager.Instance.coinTxt.text = CoinManager.Instance.Coins + "";
 
                 task.stateTask = State.REWARDED;
+                SaveTask();
                 script.rewardBtn.gameObject.SetActive(false);
             });
 
