@@ -104,6 +104,7 @@ public class UILoginManager : MonoBehaviour
         {
             messageScript.SetupInfo("Nhắc nhở", "Thông tin đăng nhập không chính !", "Đã hiểu", null);
             messageScript.gameObject.SetActive(true);
+            return;
         }
         WebService.instance.LoginGame(inputPhoneLogin.text, inputPasswordLogin.text);
     }

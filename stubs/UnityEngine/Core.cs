@@ -98,7 +98,8 @@ namespace UnityEngine
 
         public static void OpenURL(string url) { Host.Print("open URL: " + url); }
 
-        public static void Quit() { quit = true; }
+        // Sends OnApplicationQuit to the scripts and ends the host loop.
+        public static void Quit() { Host.Quit(); }
     }
 
     public static class Debug

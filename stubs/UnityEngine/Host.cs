@@ -65,6 +65,7 @@ namespace UnityEngine
 
         public static void Quit()
         {
+            if (Application.quit) return;
             foreach (GameObject go in Engine.All().Where(g => g.activeInHierarchy))
             {
                 foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>()) Engine.Call(b, "OnApplicationQuit");
@@ -80,8 +81,20 @@ namespace UnityEngine
 
         public static void Execute(string line)
         {
+            try
+            {
+                Command(line);
+            }
+            catch (Exception e)
+            {
+                Engine.Report(e);
+            }
+        }
+
+        private static void Command(string line)
+        {
             List<string> words = Split(line);
-            if (words.Count == 0) return;
+            if (words.Count == 0 || Application.quit) return;
             string command = words[0];
             string value = words.Count > 2 ? string.Join(" ", words.Skip(2)) : null;
             switch (command)
