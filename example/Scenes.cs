@@ -176,7 +176,9 @@ public static class Scenes
             Prefab(wheel.spinTrans.gameObject, color + "Slice", "Daily" + color + "Slice");
         }
         Prefab(canvas, "DailySpinStick", "Untagged", typeof(DailySpinStick));
-        Kit.Child(canvas, "DragPanel").AddComponent<DragPanel>();
+        GameObject panel = new GameObject("DragPanel", typeof(RectTransform));
+        panel.transform.SetParent(canvas.transform, false);
+        panel.AddComponent<DragPanel>();
 
         PopupManager popupManager = Kit.Child(canvas, "PopupManager").AddComponent<PopupManager>();
         Kit.Set(popupManager, "popupItems", Popups(prefabs));
