@@ -64,10 +64,8 @@ public class PlayTests : GameTest
         Assert.False(UI.ingameUI.activeSelf);
         Run("send UIManager RestartGame", "wait 0.3");
         Assert.Contains("scene: Game", Output);
-        Run("send UIManager PressExitGame", "click Button2");
-        float time = Time.time;
-        Run("wait 1");
-        Assert.Equal(time, Time.time);
+        Run("send UIManager PressExitGame", "click Button2", "send UIManager PressSetting");
+        Assert.DoesNotContain("Setting Popup", Output);
     }
 
     [Fact]

@@ -84,10 +84,9 @@ namespace UnityEngine
         public bool loop;
         public bool mute;
         public float volume = 1f;
-        public bool isPlaying { get; private set; }
 
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
+        public void Stop() { }
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { }
     }
 }

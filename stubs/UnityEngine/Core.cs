@@ -40,7 +40,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get { return Engine.Step; } }
-        public static float time { get { return (float)Engine.time; } }
     }
 
     public static class Screen

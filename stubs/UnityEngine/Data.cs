@@ -57,7 +57,6 @@ namespace UnityEngine
         }
 
         public static bool HasKey(string key) { return Values.ContainsKey(key ?? ""); }
-        public static void DeleteAll() { values = new Dictionary<string, object>(); File.Delete(FilePath); }
         public static void SetInt(string key, int value) { Set(key, value); }
         public static void SetFloat(string key, float value) { Set(key, (double)value); }
         public static void SetString(string key, string value) { Set(key, value); }

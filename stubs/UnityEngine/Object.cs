@@ -141,16 +141,6 @@ namespace UnityEngine
             return c;
         }
 
-        public void SendMessage(string methodName, object value = null)
-        {
-            bool found = false;
-            foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToList())
-            {
-                found |= value == null ? Engine.Call(b, methodName) || Engine.Call(b, methodName, new object[] { null })
-                    : Engine.Call(b, methodName, value) || Engine.Call(b, methodName);
-            }
-            if (!found) Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
 
         public static GameObject Find(string name)
         {
@@ -178,7 +168,6 @@ namespace UnityEngine
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
-        public void SendMessage(string methodName, object value = null) { go.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component

@@ -17,8 +17,6 @@ namespace UnityEngine
 
         public Transform root { get { return parentTransform is null ? this : parentTransform.root; } }
 
-        public int childCount { get { return children.Count; } }
-
         public Transform GetChild(int index) { return children[index]; }
 
         public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
@@ -58,7 +56,6 @@ namespace UnityEngine
         }
 
         public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
-        public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
         public Vector3 localScale { get { return scale; } set { scale = value; } }
 
         public Vector3 lossyScale

@@ -12,7 +12,6 @@ namespace UnityEngine
         public Vector2(float x, float y) { this.x = x; this.y = y; }
 
         public static Vector2 zero { get { return new Vector2(0, 0); } }
-        public static Vector2 up { get { return new Vector2(0, 1); } }
         public static Vector2 right { get { return new Vector2(1, 0); } }
         public static Vector2 left { get { return new Vector2(-1, 0); } }
 
@@ -46,7 +45,6 @@ namespace UnityEngine
         public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
 
         public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
-        public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
@@ -128,7 +126,6 @@ namespace UnityEngine
     {
         public const float Rad2Deg = 180f / MathF.PI;
         public static float Floor(float f) { return MathF.Floor(f); }
-        public static float Abs(float f) { return MathF.Abs(f); }
         public static float Atan2(float y, float x) { return MathF.Atan2(y, x); }
         public static float Clamp01(float v) { return Math.Clamp(v, 0f, 1f); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
