@@ -70,10 +70,10 @@ public static class Kit
         return button;
     }
 
-    // Applies this component's part of the game data, found under its type name (or the key given).
-    public static T Apply<T>(T component, string key = null, JToken part = null) where T : Component
+    // Applies this component's part of the game data, found under its type name (or the part given).
+    public static T Apply<T>(T component, JToken part = null) where T : Component
     {
-        part = part ?? Data[key ?? typeof(T).Name];
+        part = part ?? Data[typeof(T).Name];
         if (part != null) JsonUtility.FromJsonOverwrite(part.ToString(), component);
         return component;
     }

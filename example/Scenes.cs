@@ -89,16 +89,13 @@ public static class Scenes
 
         FishManager fish = Kit.Apply(Kit.Root("FishManager").AddComponent<FishManager>());
         fish.backGround = Enumerable.Range(0, stages).Select(i => Background(i)).ToArray();
-        fish.backGroundImg = sprites.listBg.ToArray();
         fish.limitPlace = Kit.Root("LimitPlace");
         fish.limitPlace.transform.position = new Vector3(-20, 0);
-        fish.staticPos = Kit.Root("StaticPos");
         fish.listPlaceForRespawn = new[] { new Vector3(-9, 3), new Vector3(9, 3), new Vector3(-9, -1), new Vector3(9, -1) }
-            .Select((p, i) => { GameObject place = Kit.Child(fish.staticPos, "RespawnPlace" + i); place.transform.position = p; return place; }).ToArray();
+            .Select((p, i) => { GameObject place = Kit.Root("RespawnPlace" + i); place.transform.position = p; return place; }).ToArray();
         SimpleTask row = Kit.Child(prefabs, "TaskRow").AddComponent<SimpleTask>();
         row.rewardBtn = Kit.Button(row.gameObject, "rewardBtn");
         fish.btnSimple = new[] { Kit.Fill(row).gameObject };
-        fish.contentPnl = new Transform[0];
         fish.currentTaskList = new List<GameObject>();
         fish.currentTaskBossList = new List<GameObject>();
 
@@ -118,19 +115,19 @@ public static class Scenes
         factory.bulletFactory.prefabs = Enumerable.Range(0, guns).Select(i =>
         {
             GameObject bullet = Prefab(prefabs, "Bullet" + i, Tags.BULLEt, typeof(Rigidbody2D), typeof(BulletView));
-            Kit.Apply(bullet.GetComponent<BulletView>(), null, data["BulletView"][i]).gridBullet = factory.gridFactory.prefabs[i];
+            Kit.Apply(bullet.GetComponent<BulletView>(), data["BulletView"][i]).gridBullet = factory.gridFactory.prefabs[i];
             return bullet;
         }).ToArray();
         factory.bossBulletFactory.prefabs = Enumerable.Range(0, bosses).Select(i =>
         {
             GameObject bullet = Prefab(prefabs, "BossBullet" + i, Tags.BULLETBOSS, typeof(Rigidbody2D), typeof(Animator), typeof(BulletBoss));
-            Kit.Apply(bullet.GetComponent<BulletBoss>(), null, data["BulletBoss"][i]);
+            Kit.Apply(bullet.GetComponent<BulletBoss>(), data["BulletBoss"][i]);
             return bullet;
         }).ToArray();
         factory.bossFactory.prefabs = Enumerable.Range(0, bosses).Select(i =>
         {
             GameObject boss = Prefab(prefabs, "Boss" + i, Tags.BOSS, typeof(Animator), typeof(BossView));
-            Kit.Apply(boss.GetComponent<BossView>(), null, data["BossView"][i]).bulletBoss = factory.bossBulletFactory.prefabs[i];
+            Kit.Apply(boss.GetComponent<BossView>(), data["BossView"][i]).bulletBoss = factory.bossBulletFactory.prefabs[i];
             return boss;
         }).ToArray();
         factory.fairyFactory.prefabs = Enumerable.Range(0, fairies).Select(i =>
@@ -139,17 +136,12 @@ public static class Scenes
             fairy.GetComponent<FairyView>().id = i;
             return fairy;
         }).ToArray();
-        GameObject coin = Prefab(prefabs, "CoinItem", "Untagged", typeof(ParticleSystem), typeof(TextMesh), typeof(CoinItem));
-        coin.GetComponent<CoinItem>().effCoin = coin.GetComponent<ParticleSystem>();
-        coin.GetComponent<CoinItem>().coinTxt = coin.GetComponent<TextMesh>();
-        factory.coinFactory.prefabs = new[] { coin };
+        factory.coinFactory.prefabs = new[] { Prefab(prefabs, "CoinItem", "Untagged", typeof(CoinItem)) };
 
         BossManager bossManager = Kit.Apply(Kit.Root("BossManager").AddComponent<BossManager>());
         bossManager.player = player.transform;
         bossManager.placeBoss = Kit.Child(bossManager.gameObject, "placeBoss");
         bossManager.placeBoss.transform.position = new Vector3(0, 3);
-        bossManager.listBoss = factory.bossFactory.prefabs;
-        bossManager.bulletBoss = factory.bossBulletFactory.prefabs;
 
         GameObject canvas = Kit.Root("Canvas");
         AdmobManager admob = Kit.Fill(Kit.Apply(Kit.Child(canvas, "AdmobManager").AddComponent<AdmobManager>()));
