@@ -45,7 +45,7 @@ public static class Scenes
         login.inputPhoneRegist = Kit.Child(login.registForm, "inputPhoneRegist").AddComponent<InputField>();
         login.inputPassRegist = Kit.Child(login.registForm, "inputPassRegist").AddComponent<InputField>();
         login.inputPassConfirm = Kit.Child(login.registForm, "inputPassConfirm").AddComponent<InputField>();
-        Kit.Button(login.registForm, "CreateButton", login.PressRegisterNewUser);
+        Kit.Button(login.registForm, "CreateButton", login.PressRegist);
 
         MessageAlert alert = Kit.Child(canvas, "MessageAlert", false).AddComponent<MessageAlert>();
         alert.txtBtn = Kit.Button(alert.gameObject, "AlertButton", alert.PressButton).GetComponentInChildren<Text>(true);

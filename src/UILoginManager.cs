@@ -127,6 +127,10 @@ public class UILoginManager : MonoBehaviour
             return;
         }
         bool checkPass = CheckPassword();
+        if (checkPass)
+        {
+            PressRegisterNewUser();
+        }
     }
 
     private bool CheckPhoneNumber()

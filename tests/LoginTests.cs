@@ -124,6 +124,10 @@ public class LoginTests : GameTest
         Assert.Contains("txtContent: Your phone is existed. Please use another phone number", output);
         Run("click AlertButton", "type inputPhoneLogin " + phone, "type inputPasswordLogin other", "click LoginButton", "wait 0.1");
         Assert.DoesNotContain("scene: Game", Output);
+
+        Run("click AlertButton", "click RegisterButton", "type inputPhoneRegist 123", "type inputPassRegist pass1", "type inputPassConfirm pass1", "click CreateButton", "wait 0.1");
+        Assert.DoesNotContain("account", Output);
+        Assert.True(UILoginManager.instance.registForm.activeSelf);
     }
 
     [Fact]
