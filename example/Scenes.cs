@@ -148,6 +148,10 @@ public static class Scenes
         UIManager ui = Kit.Apply(Kit.Child(canvas, "UIManager").AddComponent<UIManager>());
         ui.admobManager = admob;
         Kit.Fill(ui);
+        ui.fairySelectBtn.onClick.AddListener(ui.PressFairySelect);
+        ui.activateFairy.onClick.AddListener(ui.CallActivePower);
+        ui.btnBossProcess.onClick.AddListener(ui.PressBoss);
+        ui.backBtn.onClick.AddListener(ui.PressBackToMenu);
         ui.mapValueImg.fillAmount = 0;
         ui.powerValueImg.fillAmount = 0;
         TutorialManager tutorial = Kit.Child(canvas, "TutorialManager").AddComponent<TutorialManager>();

@@ -20,7 +20,7 @@ public class FairyBossQuestTests : GameTest
 
     private void ChooseFairy(int id, bool detail = false)
     {
-        Run("send UIManager PressFairySelect");
+        Run("click fairySelectBtn");
         Transform row = Host.Find<FairySelectPopup>("Fairy Select Popup(Clone)").GetComponent<FairySelectPopup>().content.GetChild(id);
         (detail ? row.GetChild(0) : row).GetComponent<Button>().onClick.Invoke();
     }
@@ -38,13 +38,14 @@ public class FairyBossQuestTests : GameTest
         Assert.Same(SpriteManager.Instance.listFairyInGame[7], UI.activateFairy.GetComponent<Image>().sprite);
         Fish.currentTaskListSaved[0] = Fish.taskList.First(t => t.id == 8);
 
-        Run("send UIManager CallActivePower");
+        Run("click activateFairy");
         GameObject fairy = Host.Find<FairyView>("Fairy7(Clone)");
         Assert.Equal(PlayerController.Instance.fairyPos.transform.position, fairy.transform.position);
         Assert.True(Armour);
         Assert.Equal(1, Fish.currentTaskListSaved[0].percentDone);
-        Run("wait 5");
+        Run("wait 5", "click activateFairy");
         Assert.InRange(Power, 0.4f, 0.6f);
+        Assert.Equal(11, Fish.readyFairy);
         Run("wait 6");
         Assert.Equal(0f, Power);
         Assert.False(fairy.activeSelf);
@@ -100,7 +101,7 @@ public class FairyBossQuestTests : GameTest
         Run("send UIManager StartGame", "wait 0.5");
         CoinManager.Instance.AddCoins(1000);
         foreach (int fish in new[] { 0, 0, 0, 0, 0, 1, 2 }) Fish.UpdateBossProcess(fish);
-        Run("send UIManager PressBoss");
+        Run("click btnBossProcess");
         string shown = Output;
         Assert.Contains("percentDone: 5/5", shown);
         Assert.Contains("percentDone: 1/3", shown);
@@ -110,7 +111,7 @@ public class FairyBossQuestTests : GameTest
         Assert.Equal(State.COMPLETED, Fish.bossList[0].stateTask);
         Assert.Equal(1, Fish.bossList[1].listBossRequire[0].percentDone);
 
-        Run("send UIManager PressBoss", "click Summon0");
+        Run("click btnBossProcess", "click Summon0");
         Assert.True(Fish.stopCreate);
         Assert.Equal(0, Fish.bossList[1].listBossRequire[0].percentDone);
         Assert.Contains("+ Loading Boss Popup(Clone)", Output);
@@ -118,6 +119,8 @@ public class FairyBossQuestTests : GameTest
         BossView boss = Boss(0);
         Assert.True(UI.healBossBar.activeSelf);
         Assert.Contains("txtHealBoss: 3000", Output);
+        Run("click btnBossProcess");
+        Assert.Null(Host.Find<BossPopup>("Boss Popup(Clone)"));
         Assert.Same(SoundManager.Instance.bgBoss, SoundManager.Instance.GetComponents<AudioSource>()[1].clip);
         float x = boss.transform.position.x;
         Run("wait 0.5");

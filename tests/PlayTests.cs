@@ -54,9 +54,9 @@ public class PlayTests : GameTest
         Assert.Contains(Fish.listPlaceForRespawn, p => p.transform.position.Equals(at));
 
         BossManager.Instance.SummonBoss(0);
-        Run("send UIManager PressBackToMenu", "click Button1");
+        Run("click backBtn", "click Button1");
         Assert.True(UI.ingameUI.activeSelf);
-        Run("send UIManager PressBackToMenu", "click Button2", "wait 1.1");
+        Run("click backBtn", "click Button2", "wait 1.1");
         Assert.True(UI.startUI.activeSelf);
         Assert.Null(Host.Find<BossView>("Boss0(Clone)"));
 
@@ -117,10 +117,11 @@ public class PlayTests : GameTest
         Run("send UIManager IncreaseMapValue 5000");
         Assert.Equal(1f, UI.mapValueImg.fillAmount);
         Assert.True(Fish.stopCreate);
-        Assert.False(UI.backBtn.interactable);
         Output.ToString();
-        Run("wait 4");
-        Assert.DoesNotContain("+ Fish", Output);
+        Run("click backBtn", "wait 4");
+        string shown = Output;
+        Assert.DoesNotContain("+ Fish", shown);
+        Assert.DoesNotContain("Message Box", shown);
 
         DespawnAllFish();
         Run("wait 1");
