@@ -63,6 +63,11 @@ public class StoreUIManager : MonoBehaviour
         {
             ResetDatabase();
         }
+        else
+        {
+            ReadWeaponDatabase();
+            ReadFairyDatabase();
+        }
     }
 
 
@@ -88,10 +93,18 @@ public class StoreUIManager : MonoBehaviour
 
     private void ReadWeaponDatabase()
     {
+        if (PlayerPrefs.HasKey(STOREDATA.WEAPONDATABASE))
+        {
+            JsonUtility.FromJsonOverwrite(PlayerPrefs.GetString(STOREDATA.WEAPONDATABASE), weaponDatabase);
+        }
     }
 
     private void ReadFairyDatabase()
     {
+        if (PlayerPrefs.HasKey(STOREDATA.FAIRYDATABASE))
+        {
+            JsonUtility.FromJsonOverwrite(PlayerPrefs.GetString(STOREDATA.FAIRYDATABASE), fairyDatabase);
+        }
     }
 
     private void ResetDatabase()
@@ -108,6 +121,8 @@ public class StoreUIManager : MonoBehaviour
     private void SaveDatabase()
     {
         string data = JsonUtility.ToJson(weaponDatabase);
+        PlayerPrefs.SetString(STOREDATA.WEAPONDATABASE, data);
+        PlayerPrefs.SetString(STOREDATA.FAIRYDATABASE, JsonUtility.ToJson(fairyDatabase));
     }
 
     #endregion

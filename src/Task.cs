@@ -80,4 +80,6 @@ public static class STOREDATA
 {
     public static readonly string FAIRYLIST = "FairyList";
     public static readonly string WEAPONLIST = "WeaponList";
+    public static readonly string WEAPONDATABASE = "StoreWeaponDatabase";
+    public static readonly string FAIRYDATABASE = "StoreFairyDatabase";
 }

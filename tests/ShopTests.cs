@@ -195,6 +195,27 @@ public class ShopTests : GameTest
     }
 
     [Fact]
+    public void StoreUnlocksAndUpgradesAreKeptForTheNextRun()
+    {
+        LogIn();
+        Coins.AddCoins(5000 + 20 * 2000);
+        Coins.AddDiamons(800);
+        Run("send StoreUIManager ShowWeaponInformation 1", "send StoreUIManager Unlock");
+        Run(Enumerable.Repeat("send StoreUIManager CoinUpgradePower", 20).ToArray());
+        Run("send StoreUIManager ShowFairyInformation 8", "send StoreUIManager Unlock", "quit");
+
+        Start();
+        Run("click StartButton", "wait 0.1");
+        Coins.AddCoins(2000);
+        Run("send StoreUIManager ShowWeaponInformation 1", "send StoreUIManager CoinUpgradePower");
+        Assert.True(Store.upgradePanel.activeSelf);
+        Assert.Equal(20f, Store.powerSlider.value);
+        Assert.Equal(2000, Coins.Coins);
+        Run("send StoreUIManager ShowFairyInformation 8");
+        Assert.False(Store.unlockBtn.interactable);
+    }
+
+    [Fact]
     public void StoreManagerPaysEachWayOnceAndStopsAtTheCaps()
     {
         LogIn();
