@@ -172,13 +172,15 @@ public class BossView : MonoBehaviour
         else
         {
             // A hit that would take health to zero or below clamps it to 0, pays the boss's gold,
-            // hides the health bar, rolls a gift, shows the reward popup and sets DIED.
+            // hides the health bar and the countdown, rolls a gift, shows the reward popup and sets
+            // DIED.
             if (healthy - damage <= 0)
             {
                 healthy = 0;
                 ManualSingletonMono<UIManager>.Instance.DecreaseHealBossUI(damage, healthy);
                 Unicorn.CoinManager.Instance.AddCoins((int)gold);
                 ManualSingletonMono<UIManager>.Instance.healBossBar.SetActive(false);
+                ManualSingletonMono<UIManager>.Instance.countDownTxt.transform.parent.gameObject.SetActive(false);
                 RandomGift();
                 ButtonOption button1 = new ButtonOption();
                 button1.ButtonName = "Đóng";

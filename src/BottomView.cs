@@ -1,6 +1,6 @@
 /*
- * Stretches the attached sprite once at start by setting its x scale to the sprite's world width
- * divided by the camera's visible world width, and keeps the other axes.
+ * Stretches the attached sprite once at start by setting its x scale to the camera's visible world
+ * width divided by the sprite's world width, and keeps the other axes.
  */
 using UnityEngine;
 
@@ -48,7 +48,7 @@ public class BottomView : MonoBehaviour
     // about 17.78.
     worldWidth = worldHeight * Screen.width / Screen.height;
 
-    temp.x = width / worldWidth;
+    temp.x = worldWidth / width;
 
     transform.localScale = temp;
 

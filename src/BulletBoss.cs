@@ -67,8 +67,6 @@ public class BulletBoss: MonoBehaviour
 
         anim.SetTrigger("IsBoom");
 
-        // Only a Player hit zeroes the velocity, so after an Amor hit the bullet keeps moving
-        // during the delay.
         rb.velocity = Vector2.zero;
 
         DeSpawn();
@@ -79,6 +77,8 @@ public class BulletBoss: MonoBehaviour
       {
 
         anim.SetTrigger("IsBoom");
+
+        rb.velocity = Vector2.zero;
 
         DeSpawn();
 

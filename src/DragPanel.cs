@@ -35,11 +35,11 @@ public class DragPanel : MonoBehaviour, IPointerDownHandler
 
         if (newPos.y + panelHeight / 2 > height / 2)
         {
-            newPos.y = height / 2;
+            newPos.y = height / 2 - panelHeight / 2;
         }
         else if (newPos.y - panelHeight / 2 < -height / 2)
         {
-            newPos.y = -height / 2;
+            newPos.y = -height / 2 + panelHeight / 2;
         }
 
         transform.localPosition = newPos;

@@ -82,6 +82,7 @@ public class FishManager : ManualSingletonMono<FishManager>
     bool countDown;
     bool dealTime;
     bool isSpawningEnemy = false;
+    Coroutine respawnFish;
     int firstTime;
     string weaponDataJson;
     string fairyDataJson;
@@ -1004,7 +1005,7 @@ public class FishManager : ManualSingletonMono<FishManager>
     {
         if (!isSpawningEnemy)
         {
-            StartCoroutine(RespawnFish());
+            respawnFish = StartCoroutine(RespawnFish());
             isSpawningEnemy = true;
         }
         
@@ -1015,7 +1016,7 @@ public class FishManager : ManualSingletonMono<FishManager>
     {
         if (isSpawningEnemy)
         {
-            StopCoroutine(RespawnFish());
+            StopCoroutine(respawnFish);
             isSpawningEnemy = false;
         }
 

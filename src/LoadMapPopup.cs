@@ -20,7 +20,7 @@ public class LoadMapPopup : PopupBase
 		num = Random.Range(0, ManualSingletonMono<SpriteManager>.Instance.listFairyInGame.Count);
 		imgFairy.sprite = ManualSingletonMono<SpriteManager>.Instance.listFairyInGame[num];
 		imgCircle.sprite = ManualSingletonMono<SpriteManager>.Instance.listFairyCircle[num];
-		numStage++;
+		numStage = ManualSingletonMono<FishManager>.Instance.numStage + 1;
 		if(numStage == ManualSingletonMono<FishManager>.Instance.backGround.Length)
 		{
 			numStage = 0;

@@ -47,6 +47,7 @@ public class SettingPopup : PopupBase
 	{
 		Unicorn.SoundManager.Instance.PlaySound(Unicorn.SoundManager.Instance.button, true, 1f);
 		ManualSingletonMono<UIManager>.Instance.isPaused = false;
+		PopupManager.Instance.HidePopup();
 	}
 
 	public void SoundFXChanged()

@@ -106,7 +106,7 @@ public class UIManager : ManualSingletonMono<UIManager>
         CheckLastTimePlayFairyInUse();
         ShowCurrentGun();
         UpdateCoin();
-        FishManager.Instance.currentFairyInUse = -1;
+        FishManager.Instance.currentFairyInUse = PlayerPrefs.GetInt(KEY.KEY_FAIRYINUSE, -1);
     }
 
     public void SetParentObj(GameObject obj, bool isOldPos = false)
@@ -315,7 +315,7 @@ public class UIManager : ManualSingletonMono<UIManager>
         btnOk.ButtonOnClick = () => {
             PopupManager.Instance.HidePopup();
             BackStartUI();
-            isBacked = true;
+            isBacked = GameObject.FindGameObjectWithTag(Tags.BOSS) != null;
             isPowerActived = false;
             activeFairy.SetActive(false);
         };

@@ -24,11 +24,10 @@ public class UpgradeController : MonoBehaviour
     void LoadData(Weapon wp)
     {
         gunImage.sprite = wp.storeImage;
-        // Both sliders use basePower as their maximum, so the speed bar is measured against the
-        // same ceiling as damage.
+        // The damage bar is measured against basePower and the speed bar against baseSpeed.
         damage_sld.maxValue = wp.basePower;
         damage_sld.value = wp.powerLevel;
-        speed_sld.maxValue = wp.basePower;
+        speed_sld.maxValue = wp.baseSpeed;
         speed_sld.value = wp.speedLevel;
         // Each price goes into the first Text found on the button or its children.
         coinDmg.GetComponentInChildren<Text>().text = wp.upgradePowerCoin.ToString();

@@ -36,6 +36,8 @@ public class FairyBossQuestTests : GameTest
         ChooseFairy(7);
         Assert.Equal(7, PlayerPrefs.GetInt(KEY.KEY_FAIRYINUSE));
         Assert.Same(SpriteManager.Instance.listFairyInGame[7], UI.activateFairy.GetComponent<Image>().sprite);
+        Start();
+        Run("click StartButton", "wait 0.1", "send UIManager StartGame");
         Fish.currentTaskListSaved[0] = Fish.taskList.First(t => t.id == 8);
 
         Run("click activateFairy");
@@ -132,6 +134,7 @@ public class FairyBossQuestTests : GameTest
         PlayerController.Instance.CallAmorEffectFairy();
         Run("wait 2", "touch BossBullet0(Clone) Amor");
         Assert.Equal(900, Coins);
+        Assert.Equal(Vector2.zero, Host.Find<BulletBoss>("BossBullet0(Clone)").GetComponent<Rigidbody2D>().velocity);
 
         boss.CaculateHeathyOfBoss(500);
         Assert.Contains("txtHealBoss: 2500", Output);
@@ -141,6 +144,7 @@ public class FairyBossQuestTests : GameTest
         Assert.InRange(CoinManager.Instance.Cracks, 1, 3);
         Assert.Contains("Bạn đã nhận được " + 30000f.ToString("N0") + " coin", Output);
         Assert.False(boss.gameObject.activeSelf);
+        Assert.False(UI.countDownTxt.transform.parent.gameObject.activeSelf);
         Run("click Button1");
         Assert.False(Fish.stopCreate);
         Assert.True(UI.btnBossProcess.interactable);
@@ -158,10 +162,12 @@ public class FairyBossQuestTests : GameTest
         Assert.Null(Boss(0));
         Run("click Button1");
         Start();
-        Run("click StartButton", "wait 0.1", "send UIManager StartGame");
+        Run("click StartButton", "wait 0.1", "send UIManager StartGame", "click backBtn", "click Button2", "send UIManager StartGame");
         Assert.False(TutorialManager.instance.isTut);
         BossManager.Instance.SummonBoss(1);
-        Run("wait 32");
+        Run("wait 1");
+        Assert.NotNull(Boss(1));
+        Run("wait 31");
         Assert.Equal(20011, Coins);
         Assert.Contains("Bạn đã nhận được 20000 coin", Output);
         Run("click Button1");

@@ -59,6 +59,8 @@ public class PlayTests : GameTest
         Run("click backBtn", "click Button2", "wait 1.1");
         Assert.True(UI.startUI.activeSelf);
         Assert.Null(Host.Find<BossView>("Boss0(Clone)"));
+        Run("send UIManager StartGame", "wait 2.5");
+        Assert.DoesNotContain("+ Fish1(Clone)", Output);
 
         Run("send UIManager StartGame", "send UIManager EndGame", "wait 1.1");
         Assert.False(UI.ingameUI.activeSelf);
@@ -208,7 +210,9 @@ public class PlayTests : GameTest
         Start();
         Run("click StartButton", "wait 0.1", "send UIManager StartGame", "wait 0.5", "send UIManager IncreaseMapValue 5000");
         DespawnAllFish();
-        Run("wait 4");
+        Run("wait 1");
+        Assert.Same(SpriteManager.Instance.listBg[0], Host.Find<LoadMapPopup>("Load Map Popup(Clone)").GetComponent<LoadMapPopup>().imgBg.sprite);
+        Run("wait 3");
         Assert.Equal(0, Fish.numStage);
         Assert.Equal(0, PlayerPrefs.GetInt(KEY.KEY_STAGE));
         Assert.All(Fish.backGround, bg => Assert.Equal(Vector3.zero, bg.transform.position));

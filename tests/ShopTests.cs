@@ -135,6 +135,7 @@ public class ShopTests : GameTest
         Assert.Contains("+ Upgrade Popup(Clone)", shown);
         Assert.Contains("coinDmg: 2000", shown);
         Assert.Equal(1, Store.selectedWeapon.id);
+        Assert.Equal(9f, Host.Find<UpgradeController>("Upgrade").GetComponent<UpgradeController>().speed_sld.maxValue);
     }
 
     [Fact]

@@ -28,8 +28,9 @@ public class UiTests : GameTest
         Assert.Contains("txtLanguage: Language", shown);
         Assert.Equal(LANGUAGE.ENGLISH, LanguageManager.instance.language);
 
-        Run("send PopupManager HidePopup");
+        Run("send \"Setting Popup(Clone)\" PressCancel");
         Assert.False(UIManager.Instance.isPaused);
+        Assert.False(Shown("Setting Popup(Clone)"));
         Run("quit");
         AudioListener.volume = 1f;
         Start();
@@ -174,7 +175,7 @@ public class UiTests : GameTest
         Assert.Same(item, pool.SpawnEnemy(0, GameObject.Find("Player").transform));
 
         Vector3 background = GameObject.Find("Background0").transform.localScale, bottom = GameObject.Find("Bottom").transform.localScale;
-        Assert.Equal(new[] { 17.78f, 10f, 0.06f, 1f }, new[] { background.x, background.y, bottom.x, bottom.y }.Select(v => (float)System.Math.Round(v, 2)));
+        Assert.Equal(new[] { 17.78f, 10f, 17.78f, 1f }, new[] { background.x, background.y, bottom.x, bottom.y }.Select(v => (float)System.Math.Round(v, 2)));
     }
 
     [Fact]
@@ -185,7 +186,6 @@ public class UiTests : GameTest
         Run("click 960 540", "send DragPanel OnBeginDrag", "click 4000 -3000", "send DragPanel OnDrag");
         Assert.Equal(new[] { 3040f, -3540f }, new[] { panel.localPosition.x, panel.localPosition.y });
         Run("send DragPanel OnEndDrag");
-        Assert.Equal(910f, panel.localPosition.x);
-        Assert.InRange(panel.localPosition.y, -540f, 540f);
+        Assert.Equal(new[] { 910f, -490f }, new[] { panel.localPosition.x, panel.localPosition.y });
     }
 }
