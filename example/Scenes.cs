@@ -68,7 +68,7 @@ public static class Scenes
         int guns = data["FishManager"]["listWeapon"].Count();
         int fairies = data["FishManager"]["listFairy"].Count();
         int bosses = data["BossView"].Count();
-        int fishes = 10;
+        int fishes = data["FishController"].Count();
 
         Kit.Root("GameManager").AddComponent<GameManager>();
         Kit.Root("CoinManager").AddComponent<Unicorn.CoinManager>();
@@ -110,7 +110,12 @@ public static class Scenes
         playerController.amorObj.AddComponent<Collider2D>();
 
         FactoryController factory = Kit.Root("FactoryController").AddComponent<FactoryController>();
-        factory.enemyFactory.prefabs = Enumerable.Range(0, fishes).Select(i => Prefab(prefabs, "Fish" + i, i % 2 == 0 ? Tags.EASYFISH : Tags.HARDFISH, typeof(FishController))).ToArray();
+        factory.enemyFactory.prefabs = Enumerable.Range(0, fishes).Select(i =>
+        {
+            GameObject fish = Prefab(prefabs, "Fish" + i, i % 2 == 0 ? Tags.EASYFISH : Tags.HARDFISH, typeof(FishController));
+            Kit.Apply(fish.GetComponent<FishController>(), data["FishController"][i]);
+            return fish;
+        }).ToArray();
         factory.gridFactory.prefabs = Enumerable.Range(0, guns).Select(i => Prefab(prefabs, "Net" + i, "Untagged")).ToArray();
         factory.bulletFactory.prefabs = Enumerable.Range(0, guns).Select(i =>
         {
@@ -137,6 +142,7 @@ public static class Scenes
             return fairy;
         }).ToArray();
         factory.coinFactory.prefabs = new[] { Prefab(prefabs, "CoinItem", "Untagged", typeof(CoinItem)) };
+        factory.coinFactory.prefabs[0].GetComponent<CoinItem>().coinTxt = Kit.Child(factory.coinFactory.prefabs[0], "coinTxt").AddComponent<TextMesh>();
 
         BossManager bossManager = Kit.Apply(Kit.Root("BossManager").AddComponent<BossManager>());
         bossManager.player = player.transform;

@@ -1,9 +1,10 @@
 /*
  * Fires a pooled bullet forward with a single physics impulse and keeps its collider off for a
  * short delay. When it hits a fish, a boss or a boss bullet, it spawns a hit grid through the
- * factory and returns itself to the bullet pool. It is also returned to the pool when it exits a
- * camera-tagged trigger. Launch speed is read from the weapon currently selected in FishManager
- * each time the object is enabled, so a reused bullet picks up weapon changes.
+ * factory and returns itself to the bullet pool; a boss takes the current gun's damage. It is also
+ * returned to the pool when it exits a camera-tagged trigger. Launch speed is read from the weapon
+ * currently selected in FishManager each time the object is enabled, so a reused bullet picks up
+ * weapon changes.
  */
 using System.Collections;
 using System.Collections.Generic;
@@ -94,6 +95,7 @@ public class BulletView : MonoBehaviour
         else if (collision.CompareTag("Boss"))
         {
             ManualSingletonMono<FactoryController>.Instance.gridFactory.SpawnGrid(idBullet, this.transform);       
+            collision.GetComponent<BossView>().CaculateHeathyOfBoss(StoreUIManager.Instance.weaponDatabase.weaponList[ManualSingletonMono<FishManager>.Instance.currentGun].GetTrueDamage());
             DespawnBullet();
         }
     }

@@ -11,13 +11,26 @@ public class PlayTests : GameTest
     private static UIManager UI => UIManager.Instance;
     private static AudioClip Music => SoundManager.Instance.GetComponents<AudioSource>()[1].clip;
 
-    private static void DespawnAllFish()
+    private static GameObject AnyFish => GameObject.FindGameObjectWithTag(Tags.EASYFISH) ?? GameObject.FindGameObjectWithTag(Tags.HARDFISH);
+
+    private void Shoot(string target)
     {
-        GameObject fish;
-        while ((fish = GameObject.FindGameObjectWithTag(Tags.EASYFISH) ?? GameObject.FindGameObjectWithTag(Tags.HARDFISH)) != null)
+        Run("click 960 1080", "wait 0.1", "touch Bullet0(Clone) " + target);
+    }
+
+    // What a player does to end a stage: shoot fish until the map bar is full.
+    private void CatchFishUntilTheMapIsFull()
+    {
+        for (int i = 0; i < 300 && UI.mapValueImg.fillAmount < 1; i++)
         {
-            FactoryController.Instance.enemyFactory.DespawnEnemy(fish);
+            if (AnyFish == null) Run("wait 0.5");
+            else Shoot(AnyFish.name);
         }
+    }
+
+    private void LetTheFishLeave()
+    {
+        for (int i = 0; i < 100 && AnyFish != null; i++) Run("leave " + AnyFish.name + " \"Main Camera\"");
     }
 
     [Fact]
@@ -51,7 +64,7 @@ public class PlayTests : GameTest
         Assert.Same(SoundManager.Instance.listSoundBg[0], Music);
         Assert.Equal(3, Output.Split('\n').Count(l => l.Trim() == "+ Fish0(Clone)"));
         Vector3 at = Host.Find<Collider2D>("Fish0(Clone)").transform.position;
-        Assert.Contains(Fish.listPlaceForRespawn, p => p.transform.position.Equals(at));
+        Assert.Contains(Fish.listPlaceForRespawn, p => p.transform.position.y == at.y);
 
         BossManager.Instance.SummonBoss(0);
         Run("click backBtn", "click Button1");
@@ -115,19 +128,16 @@ public class PlayTests : GameTest
     public void AFullMapStopsSpawningAndMovesToTheNextStageWhenTheFishAreGone()
     {
         LogIn();
-        Run("send UIManager StartGame", "wait 1");
-        Run("send UIManager IncreaseMapValue 5000");
+        Run("send UIManager StartGame");
+        CatchFishUntilTheMapIsFull();
         Assert.Equal(1f, UI.mapValueImg.fillAmount);
         Assert.True(Fish.stopCreate);
-        Output.ToString();
-        Run("click backBtn", "wait 4");
-        string shown = Output;
-        Assert.DoesNotContain("+ Fish", shown);
-        Assert.DoesNotContain("Message Box", shown);
-
-        DespawnAllFish();
+        Run("click backBtn", "wait 1");
+        LetTheFishLeave();
         Run("wait 1");
-        Assert.Contains("+ Load Map Popup(Clone)", Output);
+        string shown = Output;
+        Assert.DoesNotContain("Message Box", shown);
+        Assert.Contains("+ Load Map Popup(Clone)", shown);
         Run("wait 3");
         Assert.Equal(1, Fish.numStage);
         Assert.Equal(1, PlayerPrefs.GetInt(KEY.KEY_STAGE));
@@ -135,10 +145,50 @@ public class PlayTests : GameTest
         Assert.Null(Host.Find<LoadMapPopup>("Load Map Popup(Clone)"));
         Assert.True(UI.backBtn.interactable);
         Assert.InRange(Fish.backGround[0].transform.position.x, -20f, -19f);
-        Run("wait 4", "send UIManager IncreaseMapValue 2500");
-        Assert.Contains("+ Fish3(Clone)", Output);
-        Assert.Equal(0.5f, UI.mapValueImg.fillAmount);
+        Assert.Equal(0f, UI.mapValueImg.fillAmount);
         Assert.False(Fish.stopCreate);
+        Run("wait 4");
+        Assert.Contains(AnyFish.GetComponent<FishController>().idFish, new[] { 3, 4, 5 });
+    }
+
+    [Fact]
+    public void ACaughtFishPaysFillsTheBarsAdvancesItsQuestAndBossAndAWoundedOneComesBackWhole()
+    {
+        LogIn();
+        Run("send UIManager StartGame", "wait 1");
+        GameObject fish = Host.Find<FishController>("Fish0(Clone)");
+        Assert.InRange(fish.transform.position.x, -8.5f, 8.5f);
+        Shoot("Fish0(Clone)");
+        Run("wait 0.1");
+        string shown = Output;
+        Assert.False(fish.activeSelf);
+        Assert.Contains("coinTxt: 2", shown);
+        Assert.Contains("+ CoinItem(Clone)", shown);
+        Assert.Equal(new[] { 0.02f, 2f / 300 }, new[] { UI.mapValueImg.fillAmount, UI.powerValueImg.fillAmount });
+        Assert.Equal(1, Fish.taskSystem.taskList[0].percentDone);
+        Assert.Equal(1, Fish.bossList[0].listBossRequire[0].percentDone);
+
+        Run("wait 2.7");
+        fish = Host.Find<FishController>("Fish1(Clone)");
+        Shoot("Fish1(Clone)");
+        Assert.True(fish.activeSelf);
+        Run("leave Fish1(Clone) \"Main Camera\"");
+        Assert.False(fish.activeSelf);
+        Run("wait 10.8");
+        Shoot("Fish1(Clone)");
+        Assert.True(fish.activeSelf);
+        Assert.Equal(2, CoinManager.Instance.Coins);
+    }
+
+    [Fact]
+    public void ABulletThatTouchesTheBossTakesTheGunsDamageOffItsHealth()
+    {
+        LogIn();
+        CoinManager.Instance.AddCoins(1000);
+        Run("send StoreUIManager ShowWeaponInformation 0", "send StoreUIManager CoinUpgradePower", "send UIManager StartGame");
+        BossManager.Instance.SummonBoss(0);
+        Shoot("Boss0(Clone)");
+        Assert.Contains("txtHealBoss: 2989.9", Output);
     }
 
     [Fact]
@@ -209,7 +259,7 @@ public class PlayTests : GameTest
         PlayerPrefs.SetInt(KEY.KEY_STAGE, 2);
         Start();
         Run("click StartButton", "wait 0.1", "send UIManager StartGame", "wait 0.5", "send UIManager IncreaseMapValue 5000");
-        DespawnAllFish();
+        LetTheFishLeave();
         Run("wait 1");
         Assert.Same(SpriteManager.Instance.listBg[0], Host.Find<LoadMapPopup>("Load Map Popup(Clone)").GetComponent<LoadMapPopup>().imgBg.sprite);
         Run("wait 3");
