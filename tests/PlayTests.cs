@@ -132,6 +132,7 @@ public class PlayTests : GameTest
         CatchFishUntilTheMapIsFull();
         Assert.Equal(1f, UI.mapValueImg.fillAmount);
         Assert.True(Fish.stopCreate);
+        Assert.False(UI.backBtn.interactable);
         Run("click backBtn", "wait 1");
         LetTheFishLeave();
         Run("wait 1");
