@@ -204,7 +204,8 @@ public class FairyBossQuestTests : GameTest
         Assert.Empty(Fish.currentTaskList);
 
         for (int i = 0; i < 10; i++) Fish.UpdateTaskStory(new[] { 0 });
-        Task daily = Fish.currentTaskListSaved.First(t => !t.gunRequire), gun = Fish.currentTaskListSaved.First(t => t.gunRequire);
+        Task daily = Fish.currentTaskListSaved.First(t => t.gunRequire), gun = Fish.currentTaskListSaved.Last(t => t.gunRequire);
+        Fish.currentGun = daily.idGunRequire;
         Fish.UpdateTaskDaily(daily.id);
         Fish.UpdateTask(daily.id);
         Fish.UpdateTaskDaily(new[] { gun.id });
