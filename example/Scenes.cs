@@ -238,7 +238,7 @@ public static class Scenes
 
         Kit.Fill(Popup<ChargePopup>(PopupType.Charge, "Charge Popup"));
         // The video reward finds this popup by its tag and by the name its copy gets.
-        DailySpinPopup daily = Kit.Fill(Kit.Apply(Popup<DailySpinPopup>(PopupType.DailySpin, "Daily Spin Popup ")));
+        DailySpinPopup daily = Kit.Fill(Kit.Apply(Popup<DailySpinPopup>(PopupType.DailySpin, "Daily Spin Popup")));
         daily.gameObject.tag = "DailySpin";
         daily.spinButton.onClick.AddListener(daily.PressRollSpin);
         for (int i = 0; i < 10; i++) Prefab(daily.spinTrans.gameObject, "Daily" + i, "Daily" + i);

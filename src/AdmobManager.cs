@@ -28,7 +28,7 @@ public class AdmobManager : MonoBehaviour
     #region Reward Video Ads
     void Awake()
     {
-        if (instance == this)
+        if (instance != null && instance != this)
         {
             Destroy(this);
         }
@@ -72,6 +72,17 @@ public class AdmobManager : MonoBehaviour
         rewardBasedVideoAd.OnAdLeavingApplication += this.HandleRewardBasedVideoLeftApplication;
 
         RequestRewardBasedVideo();
+    }
+    // The video ad outlives the scene: its handlers go with this manager.
+    void OnDestroy()
+    {
+        RewardBasedVideoAd.Instance.OnAdLoaded -= this.HandleRewardBasedVideoLoaded;
+        RewardBasedVideoAd.Instance.OnAdFailedToLoad -= this.HandleRewardBasedVideoFailedToLoad;
+        RewardBasedVideoAd.Instance.OnAdOpening -= this.HandleRewardBasedVideoOpened;
+        RewardBasedVideoAd.Instance.OnAdStarted -= this.HandleRewardBasedVideoStarted;
+        RewardBasedVideoAd.Instance.OnAdRewarded -= this.HandleRewardBasedVideoRewarded;
+        RewardBasedVideoAd.Instance.OnAdClosed -= this.HandleRewardBasedVideoClosed;
+        RewardBasedVideoAd.Instance.OnAdLeavingApplication -= this.HandleRewardBasedVideoLeftApplication;
     }
     public void ShowRewardBasedAd()
     {

@@ -35,6 +35,11 @@ public class AdmobSetting : MonoBehaviour
     // Start is called before the first frame update
     private void Awake()
     {
+        if (instance != null && instance != this)
+        {
+            Destroy(gameObject);
+            return;
+        }
         instance = this;
         DontDestroyOnLoad(this.gameObject);
     }
@@ -55,7 +60,11 @@ public class AdmobSetting : MonoBehaviour
             string adUnitId = "unexpected_platform";
         #endif
 
-        // Initialize an InterstitialAd.
+        // Initialize an InterstitialAd, in place of the one before.
+        if (this.interstitial != null)
+        {
+            this.interstitial.Destroy();
+        }
         this.interstitial = new InterstitialAd(adUnitId);
 
         // Called when an ad request has successfully loaded.
@@ -165,7 +174,7 @@ public class AdmobSetting : MonoBehaviour
         if (result == ShowResult.Finished)
         {
 
-            var tmp = GameObject.Find("Daily Spin Popup (Clone)").GetComponent<DailySpinPopup>();
+            var tmp = GameObject.Find("Daily Spin Popup(Clone)").GetComponent<DailySpinPopup>();
 
             ManualSingletonMono<FishManager>.Instance.taskSystem.numDailyGift += 1;
             ManualSingletonMono<FishManager>.Instance.SaveAllTask();

@@ -35,7 +35,7 @@ public class UILoginManager : MonoBehaviour
 
     private void Awake()
     {
-        if (instance == this)
+        if (instance != null && instance != this)
         {
             Destroy(gameObject);
             return;

@@ -45,10 +45,10 @@ public class WebService : MonoBehaviour {
     bool isInitialFocus;
     void OnApplicationFocus(bool focus)
     {
-        if (focus)
+        if (!focus)
         {
         }
-        else if (focus || isInitialFocus)
+        else if (isInitialFocus)
         {
             if (string.IsNullOrEmpty(user.token))
             {
@@ -75,7 +75,7 @@ public class WebService : MonoBehaviour {
         else if (Input.GetKeyDown(KeyCode.O))
         {
         }
-        else if (Input.GetKeyDown(KeyCode.I))
+        else if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.I))
         {
             head2 = new Dictionary<string, string>();
             head = new Dictionary<string, string>();
@@ -157,7 +157,7 @@ public class WebService : MonoBehaviour {
            
             Dictionary<string, string> postMessage = new Dictionary<string, string>();
             postMessage.Add("Content-Type", "application/json;charset=UTF-8");
-            byte[] test = Encoding.ASCII.GetBytes(json.ToCharArray());
+            byte[] test = Encoding.UTF8.GetBytes(json.ToCharArray());
             
             
             WWW www = new WWW(regist, test,postMessage);
@@ -175,7 +175,7 @@ public class WebService : MonoBehaviour {
             string json = JsonUtility.ToJson(new Authen{username=phone,password=pass});
             Dictionary<string, string> postMessage = new Dictionary<string, string>();
             postMessage.Add("Content-Type", "application/json");
-            byte[] test = Encoding.ASCII.GetBytes(json.ToCharArray());
+            byte[] test = Encoding.UTF8.GetBytes(json.ToCharArray());
 
             WWW www = new WWW(login,test, postMessage);
             StartCoroutine(WaitForWWW(www));
@@ -208,7 +208,7 @@ public class WebService : MonoBehaviour {
     }
     IEnumerator WaitForRequest(WWW www, Action<object> Callback = null, bool isTexture = false)
     {
-        
+        Dictionary<string, string> head = this.head; // the fields this request posted
         yield return www;
         string txt = string.Empty;
         if (www.error == null)
@@ -296,7 +296,16 @@ public class WebService : MonoBehaviour {
 
         #region WaitForLateFrame
         string rawValues = string.Empty;
-        using (var res = request.GetResponse() as System.Net.HttpWebResponse)
+        System.Net.HttpWebResponse response;
+        try
+        {
+            response = request.GetResponse() as System.Net.HttpWebResponse;
+        }
+        catch (WebException e) when (e.Response != null)
+        {
+            response = e.Response as System.Net.HttpWebResponse;
+        }
+        using (var res = response)
         {
             var reader = new StreamReader(res.GetResponseStream());
             rawValues += reader.ReadToEnd();
@@ -346,7 +355,16 @@ public class WebService : MonoBehaviour {
 
         #region WaitForLateFrame
         string rawValues = string.Empty;
-        using (var res = request.GetResponse() as System.Net.HttpWebResponse)
+        System.Net.HttpWebResponse response;
+        try
+        {
+            response = request.GetResponse() as System.Net.HttpWebResponse;
+        }
+        catch (WebException e) when (e.Response != null)
+        {
+            response = e.Response as System.Net.HttpWebResponse;
+        }
+        using (var res = response)
         {
             var reader = new StreamReader(res.GetResponseStream());
             rawValues += reader.ReadToEnd();
@@ -375,7 +393,16 @@ public class WebService : MonoBehaviour {
 
         #region WaitForLateFrame
         string rawValues = string.Empty;
-        using (var res = request.GetResponse() as System.Net.HttpWebResponse)
+        System.Net.HttpWebResponse response;
+        try
+        {
+            response = request.GetResponse() as System.Net.HttpWebResponse;
+        }
+        catch (WebException e) when (e.Response != null)
+        {
+            response = e.Response as System.Net.HttpWebResponse;
+        }
+        using (var res = response)
         {
             var reader = new StreamReader(res.GetResponseStream());
             rawValues += reader.ReadToEnd();
@@ -409,7 +436,7 @@ public class WebService : MonoBehaviour {
 
     public void PushPrice()
     {   
-        StartCoroutine(Post(mineGold, "{action:increase,value:10,type:gold}"));
+        StartCoroutine(Post(mineGold, "{\"action\":\"increase\",\"value\":10,\"type\":\"gold\"}"));
     }
 
     IEnumerator Post(string url, string bodyJsonString)
@@ -419,8 +446,10 @@ public class WebService : MonoBehaviour {
         request.uploadHandler = (UploadHandler)new UploadHandlerRaw(bodyRaw);
         request.downloadHandler = (DownloadHandler)new DownloadHandlerBuffer();
         request.SetRequestHeader("Content-Type", "application/json");
+        request.SetRequestHeader("Authorization", user.token);
         yield return request.Send();
         Debug.Log("Status Code: " + request.responseCode);
+        request.Dispose();
     }
 
     IEnumerator WaitForWWW(WWW www)

@@ -27,11 +27,22 @@ public class ServicesTests : GameTest
     }
 
     [Fact]
-    public void KeyIPostsAGoldIncreaseAddedToTheCoinsWhenTheServerAnswers()
+    public void KeyIPostsAGoldIncreaseAddedToTheCoinsWhenTheServerAnswersInADevelopmentBuildOnly()
     {
         LogIn();
-        _ = Output;
         Run("key I", "wait 0.1");
+        Assert.Equal(0, CoinManager.Instance.Coins);
+        Assert.Equal(0, ServerValues.Values(ServerUrl, Token).GetProperty("gold").GetInt32());
+        _ = Output;
+        System.Environment.SetEnvironmentVariable("DEVELOPMENT_BUILD", "1");
+        try
+        {
+            Run("key I", "wait 0.1");
+        }
+        finally
+        {
+            System.Environment.SetEnvironmentVariable("DEVELOPMENT_BUILD", null);
+        }
         Assert.Contains("coinTxt: 8000000", Output);
         Assert.Equal(8000000, CoinManager.Instance.Coins);
         Assert.Equal(8000000, ServerValues.Values(ServerUrl, Token).GetProperty("gold").GetInt32());
@@ -44,12 +55,14 @@ public class ServicesTests : GameTest
         ServerValues.Add(ServerUrl, Token, 42);
         _ = Output;
         WebService.instance.PushValueForUser("increase", 5, "gold");
+        Run("wait 0.1");
+        Assert.Equal(47, ServerValues.Read(ServerUrl, Token, "gold", 47));
         WebService.instance.PushPrice();
         Run("wait 0.1");
         string output = Output;
         Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(output, "Status Code: [1-5][0-9][0-9]").Count);
         WebService.instance.ResetMineValueItem();
-        Assert.Equal(42, WebService.instance.myValue.gold);
+        Assert.Equal(ServerValues.Values(ServerUrl, Token).GetProperty("gold").GetInt32(), WebService.instance.myValue.gold);
     }
 
     [Fact]
@@ -100,6 +113,9 @@ public class ServicesTests : GameTest
         Assert.Contains("contentTxt: Bạn đã nhận được 500 gold!", Output);
         Assert.Equal(500, CoinManager.Instance.Coins);
 
+        Run("click Button1", "send UIManager RestartGame", "wait 1", "send UIManager PressVideoReward", "click Button2");
+        Assert.Equal(1000, CoinManager.Instance.Coins);
+
         int coins = CoinManager.Instance.Coins;
         Run("click Button1", "offline", "send UIManager PressVideoReward");
         Assert.Contains("contentTxt: Không có kết nối mạng.", Output);
@@ -122,6 +138,10 @@ public class ServicesTests : GameTest
         AdmobSetting.instance.showRV();
         Assert.Contains("1rewarded", Output);
         Assert.Equal(coins + 500, CoinManager.Instance.Coins);
+        Run("send UIManager PressSpinLucky");
+        int tickets = FishManager.Instance.taskSystem.numDailyGift;
+        AdmobSetting.instance.UnityAdsShowVideo();
+        Assert.Equal(tickets + 1, FishManager.Instance.taskSystem.numDailyGift);
     }
 
     [Fact]

@@ -36,7 +36,7 @@ public class ShopTests : GameTest
 
         Run("click Button1", "send UIManager PressSpinLucky", "click spinButton");
         Assert.Contains("contentTxt: Bạn đã hết lượt quay hôm nay.", Output);
-        Run("click Button1", "send \"Daily Spin Popup (Clone)\" ShowUnityAds");
+        Run("click Button1", "send \"Daily Spin Popup(Clone)\" ShowUnityAds");
         shown = Output;
         Assert.Contains("contentTxt: Bạn đã nhận thêm 1 lượt quay miễn phí!", shown);
         Assert.Contains("txtTicket: Lượt quay : 1", shown);

@@ -116,7 +116,7 @@ namespace Backend
         (int, object) GetGold(string token)
         {
             lock (users)
-                return token != null && tokens.TryGetValue(token, out User u) ? (200, Value(u)) : Error(200, "unknown token");
+                return token != null && tokens.TryGetValue(token, out User u) ? (200, Value(u)) : Error(401, "unknown token");
         }
 
         (int, object) ChangeGold(string token, string body)
@@ -124,7 +124,9 @@ namespace Backend
             lock (users)
             {
                 if (token == null || !tokens.TryGetValue(token, out User u)) return Error(401, "unknown token");
+                // Form fields, or the same fields as JSON.
                 var form = System.Web.HttpUtility.ParseQueryString(body);
+                foreach (var field in ReadJson(body) ?? new Dictionary<string, string>()) form[field.Key] = field.Value;
                 string action = form["action"], type = form["type"];
                 if (!int.TryParse(form["value"], out int value) || value < 0 || (action != "increase" && action != "decrease"))
                     return Error(400, "bad action or value");

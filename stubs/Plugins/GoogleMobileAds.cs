@@ -81,6 +81,8 @@ namespace GoogleMobileAds.Api
 
         public bool IsLoaded() => loaded;
 
+        public void Destroy() => loaded = false;
+
         public void Show()
         {
             loaded = false;

@@ -103,6 +103,9 @@ namespace UnityEngine
 
     public static class Debug
     {
+        // A development build: the setting DEVELOPMENT_BUILD=1.
+        public static bool isDebugBuild { get { return Environment.GetEnvironmentVariable("DEVELOPMENT_BUILD") == "1"; } }
+
         public static void Log(object message) { Host.Print(message + ""); }
         public static void LogWarning(object message) { Host.Print(message + ""); }
         public static void LogError(object message) { Host.Print(message + ""); }

@@ -145,6 +145,8 @@ namespace UnityEngine.Networking
             return done;
         }
 
+        public void Dispose() { http = null; }
+
         public long responseCode { get { return http != null && Finish() ? http.code : 0; } }
         public string error { get { return http != null && Finish() ? http.error : null; } }
     }
