@@ -72,6 +72,7 @@ public class BossView : MonoBehaviour
         }
 
         goldShooted = 0;
+        isPoision = false;
         healthy = ManualSingletonMono<BossManager>.Instance.healthyOfBoss[bossId];
 
         StartCoroutine(CountDown());

@@ -1,6 +1,6 @@
 /*
- * Turns its object about Z by speed degrees per frame. The angle rises when isClockwise is set
- * and falls otherwise, wrapping into 0–360.
+ * Turns its object about Z by speed degrees per frame. The angle falls when isClockwise is set
+ * (a falling Z angle turns clockwise on screen) and rises otherwise, wrapping into 0–360.
  */
 using UnityEngine;
 
@@ -11,7 +11,7 @@ public class CircleBGController : MonoBehaviour
     private float rotationZ;
     private void Update()
     {
-        if(isClockwise)
+        if(!isClockwise)
         {
             rotationZ += speed;
             if (rotationZ >360)
@@ -19,7 +19,7 @@ public class CircleBGController : MonoBehaviour
                 rotationZ -= 360;
             }
         }
-        if (!isClockwise)
+        if (isClockwise)
         {
             rotationZ -= speed;
             if (rotationZ < 0)

@@ -470,9 +470,9 @@ public class FishManager : ManualSingletonMono<FishManager>
 
     IEnumerator CountDown(Task task, Text timeTxt, int hour, int min, int second)
     {
-        timeObj = timeTxt.gameObject;
+        GameObject timeObj = timeTxt.gameObject;
 
-        while (!dealTime && timeObj != null)
+        while (!dealTime && timeObj != null && hour >= 0)
         {
             yield return new WaitForSeconds(1f);
 

@@ -36,7 +36,7 @@ public static class QuestID
     public static readonly int QUEST17 = 16;
     public static readonly int QUEST18 = 17;
     public static readonly int QUEST19 = 18;
-    public static readonly int QUEST20 = 12;
+    public static readonly int QUEST20 = 19;
 }
 /// <summary>
 /// Gun ids also start at 0: GUN1 is 0 and GUN11 is 10.

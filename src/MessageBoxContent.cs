@@ -49,6 +49,7 @@ public class MessageBoxContent : MonoBehaviour
             for (i = 0; i < buttons.Count; i++)
             {
                 buttons[i].gameObject.SetActive(true);
+                buttons[i].image.color = buttonOptions[i].ButtonBackgroundColor;
                 buttons[i].transform.GetChild(0).GetComponent<Text>().text = buttonOptions[i].ButtonName;
                 buttons[i].transform.GetChild(0).GetComponent<Text>().color = buttonOptions[i].ButtonNameColor;
                 System.Action action = buttonOptions[i].ButtonOnClick;

@@ -104,7 +104,10 @@ public class PopupManager : MonoBehaviour
             CustomDebug.LogError("popupBase is null");
             return null;
         }
-        stackPopupBase.Push(popupBase);
+        if (!stackPopupBase.Contains(popupBase))
+        {
+            stackPopupBase.Push(popupBase);
+        }
         popupBase.OnCustomShow(instantiateData);
         popupBase.transform.SetAsLastSibling();
 

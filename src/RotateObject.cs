@@ -19,9 +19,10 @@ public class RotateObject : MonoBehaviour
     {
         switch (chooseRotateDir)
         {
-            case RotateDirection.Clockwise:
-                // The Clockwise case raises alpha and resets it to 0 only after that frame's angle
-                // is applied. For example, speed 1.5 from 359.5 shows 361, then restarts at 0.
+            case RotateDirection.Counter_Clockwise:
+                // A rising Z angle turns counter-clockwise on screen. This case raises alpha and
+                // resets it to 0 only after that frame's angle is applied. For example, speed 1.5
+                // from 359.5 shows 361, then restarts at 0.
                 alpha += angularSpeed;
                 transform.eulerAngles = new Vector3(0, 0, alpha);
                 if (alpha >= 360)
@@ -29,8 +30,8 @@ public class RotateObject : MonoBehaviour
                     alpha = 0;
                 }
                     break;
-            // The mirror case lowers alpha and resets to 0 once it reaches -360.
-            case RotateDirection.Counter_Clockwise:
+            // The mirror case, clockwise, lowers alpha and resets to 0 once it reaches -360.
+            case RotateDirection.Clockwise:
                 alpha -= angularSpeed;
                 transform.eulerAngles = new Vector3(0, 0, alpha);
                 if (alpha <= -360)

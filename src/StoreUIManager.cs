@@ -213,7 +213,7 @@ public class StoreUIManager : MonoBehaviour
 
     public void Unlock()
     {
-        if (selectedWeapon != null)
+        if (selectedWeapon != null && !selectedWeapon.unlocked)
         {
             if (selectedWeapon.unlockCrack == 0)
             {
@@ -240,7 +240,7 @@ public class StoreUIManager : MonoBehaviour
                     return;
             }
         }
-        else if (selectedFairy != null)
+        else if (selectedFairy != null && !selectedFairy.unlocked)
         {
             if(selectedFairy.unlockDiamond == 0)
             {

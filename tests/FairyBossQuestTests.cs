@@ -94,6 +94,14 @@ public class FairyBossQuestTests : GameTest
         boss.CaculateHeathyOfBoss(100);
         Run("wait 5");
         Assert.Equal(2520f * 0.97f * 0.97f * 0.97f * 0.97f, boss.healthy, 1);
+
+        boss.CaculateHeathyOfBoss(100);
+        Run("send UIManager PressBackToMenu", "click Button2", "wait 1.1", "send UIManager StartGame");
+        BossManager.Instance.SummonBoss(0);
+        UI.isPowerActived = true;
+        Boss(0).CaculateHeathyOfBoss(100);
+        Run("wait 5");
+        Assert.Equal(3000f * 0.97f * 0.97f * 0.97f * 0.97f, Boss(0).healthy, 1);
     }
 
     [Fact]
@@ -202,6 +210,10 @@ public class FairyBossQuestTests : GameTest
         Assert.Matches(@"timeTxt: \d\dH:\d\d:\d\d", shown);
         Run("send \"Task Popup(Clone)\" PressCancel");
         Assert.Empty(Fish.currentTaskList);
+        Run("send UIManager PressQuest", "send \"Task Popup(Clone)\" PressCancel", "send UIManager PressQuest");
+        _ = Output;
+        Run("wait 1.5", "send \"Task Popup(Clone)\" PressCancel");
+        Assert.Equal(5, Regex.Matches(Output, "timeTxt: ").Count);
 
         for (int i = 0; i < 10; i++) Fish.UpdateTaskStory(new[] { 0 });
         Task daily = Fish.currentTaskListSaved.First(t => t.gunRequire), gun = Fish.currentTaskListSaved.Last(t => t.gunRequire);

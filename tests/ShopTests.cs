@@ -243,7 +243,7 @@ public class ShopTests : GameTest
         Coins.AddDiamons(800);
         Run("send StoreUIManager Unlock", "send StoreUIManager ShowFairyInformation 8");
         Assert.False(Store.unlockBtn.interactable);
-        Run("send StoreUIManager ShowFairyInformation 4", "send StoreUIManager Unlock");
+        Run("send StoreUIManager ShowFairyInformation 4", "send StoreUIManager Unlock", "send StoreUIManager Unlock");
         Assert.Equal(new[] { 0, 30000 }, new[] { Coins.Diamons, Coins.Coins });
     }
 }

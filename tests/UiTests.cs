@@ -150,7 +150,7 @@ public class UiTests : GameTest
         Transform[] turning = { GameObject.Find("AutoRotate").transform, GameObject.Find("RotateObject").transform, GameObject.Find("CircleBG").transform };
         float[] before = turning.Select(t => t.eulerAngles.z).ToArray();
         Run("wait 0.2");
-        Assert.Equal(new[] { 18f, 15f, 10f }, turning.Select((t, i) => (float)System.Math.Round(Turned(before[i], t.eulerAngles.z), 2)));
+        Assert.Equal(new[] { 18f, -15f, -10f }, turning.Select((t, i) => (float)System.Math.Round(Turned(before[i], t.eulerAngles.z), 2)));
 
         Transform coin = GameObject.Find("Coin").transform;
         float[] heights = Enumerable.Range(0, 50).Select(i => { Run("wait 0.02"); return coin.position.y; }).ToArray();
