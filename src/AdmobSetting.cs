@@ -45,6 +45,10 @@ public class AdmobSetting : MonoBehaviour
     }
     void Start()
     {
+        if (instance != this)
+        {
+            return;
+        }
         reqestInterstitial();
         RequestRewardBasedVideo();
     }
