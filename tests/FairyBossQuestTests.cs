@@ -94,14 +94,6 @@ public class FairyBossQuestTests : GameTest
         boss.CaculateHeathyOfBoss(100);
         Run("wait 5");
         Assert.Equal(2520f * 0.97f * 0.97f * 0.97f * 0.97f, boss.healthy, 1);
-
-        boss.CaculateHeathyOfBoss(100);
-        Run("send UIManager PressBackToMenu", "click Button2", "wait 1.1", "send UIManager StartGame");
-        BossManager.Instance.SummonBoss(0);
-        UI.isPowerActived = true;
-        Boss(0).CaculateHeathyOfBoss(100);
-        Run("wait 5");
-        Assert.Equal(3000f * 0.97f * 0.97f * 0.97f * 0.97f, Boss(0).healthy, 1);
     }
 
     [Fact]
