@@ -78,7 +78,6 @@ public class FishManager : ManualSingletonMono<FishManager>
     [SerializeField] string textBossProcess;
     [HideInInspector]
     public int readyFairy;
-    GameObject timeObj;
     bool countDown;
     bool dealTime;
     bool isSpawningEnemy = false;
