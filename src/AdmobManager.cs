@@ -131,8 +131,8 @@ public class AdmobManager : MonoBehaviour
         if (result == ShowResult.Finished)
         {
 
-            ManualSingletonMono<FishManager>.Instance.taskSystem.numDailyGift += 1;
-            ManualSingletonMono<FishManager>.Instance.SaveAllTask();
+            FishManager.Instance.taskSystem.numDailyGift += 1;
+            FishManager.Instance.SaveAllTask();
             var tmp = GameObject.FindGameObjectWithTag("DailySpin").gameObject.GetComponent<DailySpinPopup>();
             tmp.LoadTicket();
 
@@ -247,7 +247,7 @@ public class AdmobManager : MonoBehaviour
 
 
 
-        ManualSingletonMono<UIManager>.Instance.coinTxt.text = CoinManager.Instance.Coins + "";
+        UIManager.Instance.coinTxt.text = CoinManager.Instance.Coins + "";
         RequestRewardBasedVideo();
     }
 

@@ -180,8 +180,8 @@ public class AdmobSetting : MonoBehaviour
 
             var tmp = GameObject.Find("Daily Spin Popup(Clone)").GetComponent<DailySpinPopup>();
 
-            ManualSingletonMono<FishManager>.Instance.taskSystem.numDailyGift += 1;
-            ManualSingletonMono<FishManager>.Instance.SaveAllTask();
+            FishManager.Instance.taskSystem.numDailyGift += 1;
+            FishManager.Instance.SaveAllTask();
            
             tmp.LoadTicket();
 
@@ -391,7 +391,7 @@ public class AdmobSetting : MonoBehaviour
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)
     {
         count++;
-        ManualSingletonMono<UIManager>.Instance.txtTest.text = count + "rewarded";
+        UIManager.Instance.txtTest.text = count + "rewarded";
         string type = args.Type;
         double amount = args.Amount;
 
@@ -399,7 +399,7 @@ public class AdmobSetting : MonoBehaviour
 
         Unicorn.CoinManager.Instance.AddCoins(coinAdd);
 
-        ManualSingletonMono<UIManager>.Instance.coinTxt.text = CoinManager.Instance.Coins + "";
+        UIManager.Instance.coinTxt.text = CoinManager.Instance.Coins + "";
 
 
         RequestRewardBasedVideo();

@@ -73,7 +73,7 @@ public class BossView : MonoBehaviour
 
         goldShooted = 0;
         isPoision = false;
-        healthy = ManualSingletonMono<BossManager>.Instance.healthyOfBoss[bossId];
+        healthy = BossManager.Instance.healthyOfBoss[bossId];
 
         StartCoroutine(CountDown());
         StartCoroutine(DelayAttack());
@@ -95,7 +95,7 @@ public class BossView : MonoBehaviour
         switch (stateBoss)
         {
             case FishState.SWIMING:
-                if (!ManualSingletonMono<UIManager>.Instance.isPaused)
+                if (!UIManager.Instance.isPaused)
                 {
                     BossMove();
                 }
@@ -135,22 +135,22 @@ public class BossView : MonoBehaviour
         // Fairy modifiers apply only while the power is active: 11 adds 15% and pays 5 coins per
         // hit, 0 removes 25%, 5 removes 35%, and 8 adds 25%. A 100 damage hit with fairy 5 becomes
         // 100 - 35 = 65.
-        if (ManualSingletonMono<UIManager>.Instance.isPowerActived)
+        if (UIManager.Instance.isPowerActived)
         {
-            if (ManualSingletonMono<FishManager>.Instance.currentFairyInUse == 11)
+            if (FishManager.Instance.currentFairyInUse == 11)
             {
                 damage += (float)(0.15 * damage);
                 Unicorn.CoinManager.Instance.AddCoins(5);
             }
-            else if (ManualSingletonMono<FishManager>.Instance.currentFairyInUse == 0)
+            else if (FishManager.Instance.currentFairyInUse == 0)
             {
                 damage -= (float)((0.25) * damage);
             }
-            else if (ManualSingletonMono<FishManager>.Instance.currentFairyInUse == 5)
+            else if (FishManager.Instance.currentFairyInUse == 5)
             {
                 damage -= (float)(0.35 * damage);
             }
-            else if (ManualSingletonMono<FishManager>.Instance.currentFairyInUse == 8)
+            else if (FishManager.Instance.currentFairyInUse == 8)
             {
                 damage += (float)(0.25 * damage);
             }
@@ -158,11 +158,11 @@ public class BossView : MonoBehaviour
 
         
         // Every hit adds the current gun's goldPerShoot, whether or not damage is applied.
-        goldShooted += ManualSingletonMono<FishManager>.Instance.listWeapon[ManualSingletonMono<FishManager>.Instance.currentGun].goldPerShoot;
+        goldShooted += FishManager.Instance.listWeapon[FishManager.Instance.currentGun].goldPerShoot;
 
         // With fairy 9 under active power, the hit starts a poison run if none is running and its
         // own damage is not subtracted, so health falls only through DelayPoision.
-        if (ManualSingletonMono<UIManager>.Instance.isPowerActived && ManualSingletonMono<FishManager>.Instance.currentFairyInUse == 9)
+        if (UIManager.Instance.isPowerActived && FishManager.Instance.currentFairyInUse == 9)
         {
             if (!isPoision)
             {
@@ -178,18 +178,18 @@ public class BossView : MonoBehaviour
             if (healthy - damage <= 0)
             {
                 healthy = 0;
-                ManualSingletonMono<UIManager>.Instance.DecreaseHealBossUI(damage, healthy);
+                UIManager.Instance.DecreaseHealBossUI(damage, healthy);
                 Unicorn.CoinManager.Instance.AddCoins((int)gold);
-                ManualSingletonMono<UIManager>.Instance.healBossBar.SetActive(false);
-                ManualSingletonMono<UIManager>.Instance.countDownTxt.transform.parent.gameObject.SetActive(false);
+                UIManager.Instance.healBossBar.SetActive(false);
+                UIManager.Instance.countDownTxt.transform.parent.gameObject.SetActive(false);
                 RandomGift();
                 ButtonOption button1 = new ButtonOption();
                 button1.ButtonName = "Đóng";
                 button1.ButtonOnClick = () =>
                 {
                     PopupManager.Instance.HidePopup();
-                    ManualSingletonMono<UIManager>.Instance.OkRewardBossUI();
-                    ManualSingletonMono<UIManager>.Instance.btnBossProcess.interactable = true;
+                    UIManager.Instance.OkRewardBossUI();
+                    UIManager.Instance.btnBossProcess.interactable = true;
                 };
                 PopupManager.Instance.MessageBox("Thông Báo", "Bạn đã nhận được " + gold.ToString("N0") + " coin và phần quà ngẫu nhiên", new ButtonOption[] { button1 });
                 stateBoss = FishState.DIED;
@@ -197,7 +197,7 @@ public class BossView : MonoBehaviour
             else
             {
                 healthy -= damage;
-                ManualSingletonMono<UIManager>.Instance.DecreaseHealBossUI(damage, healthy);
+                UIManager.Instance.DecreaseHealBossUI(damage, healthy);
             }
         }
     }
@@ -295,7 +295,7 @@ public class BossView : MonoBehaviour
                 Unicorn.CoinManager.Instance.AddCracks(1);
             }
         }
-        ManualSingletonMono<UIManager>.Instance.UpdateCoin();
+        UIManager.Instance.UpdateCoin();
     }
 
     private IEnumerator DelayAttack()//For Delay Attack Boss
@@ -306,13 +306,13 @@ public class BossView : MonoBehaviour
         yield return new WaitForSeconds(timeStart);
         while (PlayerController.Instance.start)
         {
-            if (!ManualSingletonMono<UIManager>.Instance.isPaused)
+            if (!UIManager.Instance.isPaused)
             {
                 if (stateBoss != FishState.DIED)
                 {
                     // The bullet type comes from FishManager.bossId, not from this boss's own
                     // bossId field.
-                    bullet = FactoryController.Instance.bossBulletFactory.SpawnBullet(ManualSingletonMono<FishManager>.Instance.bossId, transform);
+                    bullet = FactoryController.Instance.bossBulletFactory.SpawnBullet(FishManager.Instance.bossId, transform);
                     Vector2 dir;
                     dir = PlayerController.Instance.transform.position - bullet.transform.position;
                     // The impulse has the size of the bullet's speed along the unit vector from
@@ -344,22 +344,22 @@ public class BossView : MonoBehaviour
         // at -1, about 31 unpaused seconds later. Paused seconds still refresh the text but are
         // not counted.
         float time = timeDisappear;
-        ManualSingletonMono<UIManager>.Instance.countDownTxt.transform.parent.gameObject.SetActive(true);
+        UIManager.Instance.countDownTxt.transform.parent.gameObject.SetActive(true);
         while (time >= 0)
         {
             // isBacked is consumed here, so the back action ends the fight early with the timeout
             // payout.
-            if (ManualSingletonMono<UIManager>.Instance.isBacked)
+            if (UIManager.Instance.isBacked)
             {
-                ManualSingletonMono<UIManager>.Instance.isBacked = false;
+                UIManager.Instance.isBacked = false;
                 DissapearBoss();
                 StopCoroutine(CountDown());
             }
-            ManualSingletonMono<UIManager>.Instance.countDownTxt.text = time + string.Empty;
+            UIManager.Instance.countDownTxt.text = time + string.Empty;
 
             // append time and go to next second
             yield return new WaitForSeconds(1f);
-            if (!ManualSingletonMono<UIManager>.Instance.isPaused)
+            if (!UIManager.Instance.isPaused)
             {
                 time--;
             }
@@ -374,11 +374,11 @@ public class BossView : MonoBehaviour
     private void DissapearBoss()
     {
         BossDie();
-        ManualSingletonMono<UIManager>.Instance.healBossBar.SetActive(false);
-        ManualSingletonMono<UIManager>.Instance.countDownTxt.transform.parent.gameObject.SetActive(false);
-        ManualSingletonMono<UIManager>.Instance.OkRewardBossUI();
+        UIManager.Instance.healBossBar.SetActive(false);
+        UIManager.Instance.countDownTxt.transform.parent.gameObject.SetActive(false);
+        UIManager.Instance.OkRewardBossUI();
         CaculateGold(goldShooted);
-        ManualSingletonMono<UIManager>.Instance.btnBossProcess.interactable = true;
+        UIManager.Instance.btnBossProcess.interactable = true;
     }
 
     private void CaculateGold(int damage)

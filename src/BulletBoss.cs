@@ -63,7 +63,7 @@ public class BulletBoss: MonoBehaviour
 
         Unicorn.CoinManager.Instance.RemoveCoins(goldBullet);
 
-        ManualSingletonMono<UIManager>.Instance.UpdateCoin();
+        UIManager.Instance.UpdateCoin();
 
         anim.SetTrigger("IsBoom");
 

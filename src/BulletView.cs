@@ -50,16 +50,16 @@ public class BulletView : MonoBehaviour
         // OnEnable runs on every reuse from the pool, so the impulse and the collider delay are
         // applied again on each launch.
         rb = GetComponent<Rigidbody2D>();
-        rb.AddForce((Vector2)transform.up.normalized * ManualSingletonMono<FishManager>.Instance.listWeapon[ManualSingletonMono<FishManager>.Instance.currentGun].speedValue, ForceMode2D.Impulse);
+        rb.AddForce((Vector2)transform.up.normalized * FishManager.Instance.listWeapon[FishManager.Instance.currentGun].speedValue, ForceMode2D.Impulse);
         // The collider starts off so the bullet can hit nothing until TurnOnCollider2D turns it
         // back on.
         gameObject.GetComponent<Collider2D>().enabled = false;
 
-        if (ManualSingletonMono<UIManager>.Instance.isPowerActived)
+        if (UIManager.Instance.isPowerActived)
         { 
             // With power active, fairy 0 or 5 clears check, and any other fairy sets it. Without
             // power, check is always set.
-            if(ManualSingletonMono<FishManager>.Instance.currentFairyInUse == 0 || ManualSingletonMono<FishManager>.Instance.currentFairyInUse == 5)
+            if(FishManager.Instance.currentFairyInUse == 0 || FishManager.Instance.currentFairyInUse == 5)
             {
                 check = false;
             }
@@ -81,21 +81,21 @@ public class BulletView : MonoBehaviour
     {
         if (collision.transform.CompareTag(Tags.EASYFISH) || collision.transform.CompareTag(Tags.HARDFISH))
         {
-            ManualSingletonMono<FactoryController>.Instance.gridFactory.SpawnGrid(idBullet, transform);
+            FactoryController.Instance.gridFactory.SpawnGrid(idBullet, transform);
             callShow = true;
             DespawnBullet();
         }
         else if (collision.transform.CompareTag(Tags.BULLETBOSS))
         {
-            ManualSingletonMono<FactoryController>.Instance.gridFactory.SpawnGrid(idBullet, this.transform);
+            FactoryController.Instance.gridFactory.SpawnGrid(idBullet, this.transform);
             // This returns the bullet to the same pool as DespawnBullet, but calls the factory
             // directly.
-            ManualSingletonMono<FactoryController>.Instance.bulletFactory.DespawnBullet(this.gameObject);
+            FactoryController.Instance.bulletFactory.DespawnBullet(this.gameObject);
         }
         else if (collision.CompareTag("Boss"))
         {
-            ManualSingletonMono<FactoryController>.Instance.gridFactory.SpawnGrid(idBullet, this.transform);       
-            collision.GetComponent<BossView>().CaculateHeathyOfBoss(StoreUIManager.Instance.weaponDatabase.weaponList[ManualSingletonMono<FishManager>.Instance.currentGun].GetTrueDamage());
+            FactoryController.Instance.gridFactory.SpawnGrid(idBullet, this.transform);       
+            collision.GetComponent<BossView>().CaculateHeathyOfBoss(StoreUIManager.Instance.weaponDatabase.weaponList[FishManager.Instance.currentGun].GetTrueDamage());
             DespawnBullet();
         }
     }
@@ -122,7 +122,7 @@ public class BulletView : MonoBehaviour
     void RemoveCoin(int coin)
     {
         CoinManager.Instance.RemoveCoins(coin);
-        ManualSingletonMono<UIManager>.Instance.coinTxt.text = CoinManager.Instance.Coins.ToString();
+        UIManager.Instance.coinTxt.text = CoinManager.Instance.Coins.ToString();
     }
 
     void MoveBullet()
@@ -167,7 +167,7 @@ public class BulletView : MonoBehaviour
 
     void DespawnBullet()
     {
-        ManualSingletonMono<FactoryController>.Instance.bulletFactory.DespawnBullet(gameObject);
+        FactoryController.Instance.bulletFactory.DespawnBullet(gameObject);
     }  
     IEnumerator TurnOnCollider2D()
     {

@@ -44,7 +44,7 @@ public class FishController : MonoBehaviour
         switch (stateFish)
         {
             case FishState.SWIMING:
-                if (!ManualSingletonMono<UIManager>.Instance.isPaused)
+                if (!UIManager.Instance.isPaused)
                 {
                     transform.Translate(Vector2.right * direction * speed * Time.deltaTime);
                 }
@@ -60,7 +60,7 @@ public class FishController : MonoBehaviour
     {
         if (collision.CompareTag(Tags.BULLEt) && stateFish == FishState.SWIMING)
         {
-            CaculateHeathyOfFish(StoreUIManager.Instance.weaponDatabase.weaponList[ManualSingletonMono<FishManager>.Instance.currentGun].GetTrueDamage());
+            CaculateHeathyOfFish(StoreUIManager.Instance.weaponDatabase.weaponList[FishManager.Instance.currentGun].GetTrueDamage());
         }
     }
 
@@ -78,14 +78,14 @@ public class FishController : MonoBehaviour
         if (healthy <= 0)
         {
             CoinManager.Instance.AddCoins((int)gold);
-            ManualSingletonMono<UIManager>.Instance.coinTxt.text = CoinManager.Instance.Coins.ToString();
+            UIManager.Instance.coinTxt.text = CoinManager.Instance.Coins.ToString();
             GameObject coin = FactoryController.Instance.coinFactory.SpawnEnemy(0, transform);
             coin.GetComponent<CoinItem>().coinTxt.text = "+" + gold;
-            ManualSingletonMono<UIManager>.Instance.IncreaseMapValue(ManualSingletonMono<UIManager>.Instance.valueMapExp);
-            ManualSingletonMono<UIManager>.Instance.IncreasePowerValue(gold);
-            ManualSingletonMono<FishManager>.Instance.UpdateBossProcess(idFish);
-            ManualSingletonMono<FishManager>.Instance.UpdateTaskStory(questId);
-            ManualSingletonMono<FishManager>.Instance.UpdateTaskDaily(questId);
+            UIManager.Instance.IncreaseMapValue(UIManager.Instance.valueMapExp);
+            UIManager.Instance.IncreasePowerValue(gold);
+            FishManager.Instance.UpdateBossProcess(idFish);
+            FishManager.Instance.UpdateTaskStory(questId);
+            FishManager.Instance.UpdateTaskDaily(questId);
             stateFish = FishState.DIED;
         }
     }

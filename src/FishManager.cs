@@ -1051,7 +1051,7 @@ public class FishManager : ManualSingletonMono<FishManager>
 
                     for (int i = 0; i < fishOfStageList[numStage].fishList[numFish].amountFish; i++)
                     {
-                        ManualSingletonMono<FactoryController>.Instance.enemyFactory.SpawnEnemy(fishOfStageList[numStage].fishList[numFish].idFish, listPlaceForRespawn[place].transform);
+                        FactoryController.Instance.enemyFactory.SpawnEnemy(fishOfStageList[numStage].fishList[numFish].idFish, listPlaceForRespawn[place].transform);
                         yield return new WaitForSeconds(.2f);
                     }
 

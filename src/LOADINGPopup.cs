@@ -18,7 +18,7 @@ public class LOADINGPopup : PopupBase
 	public override void OnCustomShow(object[] instantiateData)
 	{
 		textLoading = TextManager.instance.loadingMap;
-		imgBoss.sprite = ManualSingletonMono<SpriteManager>.Instance.listBoss[ManualSingletonMono<FishManager>.Instance.bossId];
+		imgBoss.sprite = SpriteManager.Instance.listBoss[FishManager.Instance.bossId];
 		imgLoading.fillAmount = 0;
 		StartCoroutine(ShowText());
 		StartCoroutine(LoadingPercent());
@@ -57,11 +57,11 @@ public class LOADINGPopup : PopupBase
 		if (imgLoading.fillAmount == 1f)
 		{
 			PopupManager.Instance.HidePopup();
-			ManualSingletonMono<BossManager>.Instance.SummonBoss(ManualSingletonMono<FishManager>.Instance.bossId);
-			ManualSingletonMono<UIManager>.Instance.healBossBar.SetActive(true);
-			ManualSingletonMono<UIManager>.Instance.LoadingHealthBossUI(ManualSingletonMono<BossManager>.Instance.healthyOfBoss[ManualSingletonMono<FishManager>.Instance.bossId]);
-			ManualSingletonMono<BossManager>.Instance.currentHealBoss = ManualSingletonMono<BossManager>.Instance.healthyOfBoss[ManualSingletonMono<FishManager>.Instance.bossId];
-			ManualSingletonMono<UIManager>.Instance.btnBossProcess.interactable = false;
+			BossManager.Instance.SummonBoss(FishManager.Instance.bossId);
+			UIManager.Instance.healBossBar.SetActive(true);
+			UIManager.Instance.LoadingHealthBossUI(BossManager.Instance.healthyOfBoss[FishManager.Instance.bossId]);
+			BossManager.Instance.currentHealBoss = BossManager.Instance.healthyOfBoss[FishManager.Instance.bossId];
+			UIManager.Instance.btnBossProcess.interactable = false;
 			Unicorn.SoundManager.Instance.PlayMusic(Unicorn.SoundManager.Instance.bgBoss, true);
 		}
 		yield return null;

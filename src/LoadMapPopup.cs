@@ -17,15 +17,15 @@ public class LoadMapPopup : PopupBase
 	public override void OnCustomShow(object[] instantiateData)
 	{
 		base.OnCustomShow(instantiateData);
-		num = Random.Range(0, ManualSingletonMono<SpriteManager>.Instance.listFairyInGame.Count);
-		imgFairy.sprite = ManualSingletonMono<SpriteManager>.Instance.listFairyInGame[num];
-		imgCircle.sprite = ManualSingletonMono<SpriteManager>.Instance.listFairyCircle[num];
-		numStage = ManualSingletonMono<FishManager>.Instance.numStage + 1;
-		if(numStage == ManualSingletonMono<FishManager>.Instance.backGround.Length)
+		num = Random.Range(0, SpriteManager.Instance.listFairyInGame.Count);
+		imgFairy.sprite = SpriteManager.Instance.listFairyInGame[num];
+		imgCircle.sprite = SpriteManager.Instance.listFairyCircle[num];
+		numStage = FishManager.Instance.numStage + 1;
+		if(numStage == FishManager.Instance.backGround.Length)
 		{
 			numStage = 0;
 		}
-		imgBg.sprite = ManualSingletonMono<SpriteManager>.Instance.listBg[numStage];
+		imgBg.sprite = SpriteManager.Instance.listBg[numStage];
         StartCoroutine(LoadingText());
         StartCoroutine(LoadSlide());
 	}

@@ -27,12 +27,12 @@ public class LuckySpinPopup : PopupBase
 	}
 	public override void OnCustomShow(object[] instantiateData)
 	{
-		ManualSingletonMono<UIManager>.Instance.isPaused = true;
+		UIManager.Instance.isPaused = true;
 		spinButton.enabled = true;
 	}
 	public override void OnCustomHide()
 	{
-		ManualSingletonMono<UIManager>.Instance.isPaused = false;
+		UIManager.Instance.isPaused = false;
 		base.OnCustomHide();
 	}
 	public void PressCancel()
@@ -81,7 +81,7 @@ public class LuckySpinPopup : PopupBase
         okBtn.ButtonOnClick = () =>
         {
             PopupManager.Instance.HidePopup();
-			ManualSingletonMono<UIManager>.Instance.UpdateCoin();
+			UIManager.Instance.UpdateCoin();
         };
         PopupManager.Instance.HidePopup();
         switch (SpinButtonController.Instance.reward)
@@ -89,27 +89,27 @@ public class LuckySpinPopup : PopupBase
             case REWARD.Lucky0:
                 PopupManager.Instance.MessageBox("Phần Thưởng", "Bạn Nhận Được 50 Vàng", okBtn);
 				Unicorn.CoinManager.Instance.AddCoins(50);
-				ManualSingletonMono<UIManager>.Instance.coinTxt.text = Unicorn.CoinManager.Instance.Coins.ToString();
+				UIManager.Instance.coinTxt.text = Unicorn.CoinManager.Instance.Coins.ToString();
                 break;
             case REWARD.Lucky1:
                 PopupManager.Instance.MessageBox("Phần Thưởng", "Bạn Nhận Được 150 Vàng", okBtn);
 				Unicorn.CoinManager.Instance.AddCoins(150);
-				ManualSingletonMono<UIManager>.Instance.coinTxt.text = Unicorn.CoinManager.Instance.Coins.ToString();
+				UIManager.Instance.coinTxt.text = Unicorn.CoinManager.Instance.Coins.ToString();
                 break;
 			case REWARD.Lucky2:
                 PopupManager.Instance.MessageBox("Phần Thưởng", "Bạn Nhận Được 200 Vàng", okBtn);
 				Unicorn.CoinManager.Instance.AddCoins(200);
-				ManualSingletonMono<UIManager>.Instance.coinTxt.text = Unicorn.CoinManager.Instance.Coins.ToString();
+				UIManager.Instance.coinTxt.text = Unicorn.CoinManager.Instance.Coins.ToString();
                 break;
 			case REWARD.Lucky3:
                 PopupManager.Instance.MessageBox("Phần Thưởng", "Bạn Nhận Được 300 Vàng", okBtn);
 				Unicorn.CoinManager.Instance.AddCoins(300);
-				ManualSingletonMono<UIManager>.Instance.coinTxt.text = Unicorn.CoinManager.Instance.Coins.ToString();
+				UIManager.Instance.coinTxt.text = Unicorn.CoinManager.Instance.Coins.ToString();
                 break;
 			case REWARD.Lucky4:
                 PopupManager.Instance.MessageBox("Phần Thưởng", "Bạn Nhận Được 500 Vàng", okBtn);
 				Unicorn.CoinManager.Instance.AddCoins(500);
-				ManualSingletonMono<UIManager>.Instance.coinTxt.text = Unicorn.CoinManager.Instance.Coins.ToString();
+				UIManager.Instance.coinTxt.text = Unicorn.CoinManager.Instance.Coins.ToString();
                 break;
 
         }

@@ -77,13 +77,13 @@ public class RechargePopup : PopupBase
 
 	public override void OnCustomShow(object[] instantiateData)
 	{
-		ManualSingletonMono<UIManager>.Instance.isPaused = true;
+		UIManager.Instance.isPaused = true;
 		SetupText();
 		base.OnCustomShow(instantiateData);
 	}
 	public override void OnCustomHide()
 	{
-		ManualSingletonMono<UIManager>.Instance.isPaused = false;
+		UIManager.Instance.isPaused = false;
 		base.OnCustomHide();
 	}
 	private void SetupText()

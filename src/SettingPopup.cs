@@ -46,7 +46,7 @@ public class SettingPopup : PopupBase
 	public void PressCancel()
 	{
 		Unicorn.SoundManager.Instance.PlaySound(Unicorn.SoundManager.Instance.button, true, 1f);
-		ManualSingletonMono<UIManager>.Instance.isPaused = false;
+		UIManager.Instance.isPaused = false;
 		PopupManager.Instance.HidePopup();
 	}
 
@@ -59,13 +59,13 @@ public class SettingPopup : PopupBase
 	public override void OnCustomHide()
 	{
 		Unicorn.SoundManager.Instance.VolumeSound = soundFxSlider.value;
-		ManualSingletonMono<UIManager>.Instance.isPaused = false;
+		UIManager.Instance.isPaused = false;
 	}
 
 	public override void OnCustomShow(object[] instantiateData)
 	{
 		SettingLanguage();
-		ManualSingletonMono<UIManager>.Instance.isPaused = true;
+		UIManager.Instance.isPaused = true;
 		soundFxSlider.value = Unicorn.SoundManager.Instance.VolumeSound;
 		CheckActiveIconSound(soundFxSlider.value);
 	}

@@ -86,9 +86,9 @@ public class StoreUIManager : MonoBehaviour
 
     public void UpdateAllCoin()
     {
-        ManualSingletonMono<UIManager>.Instance.coinTxt.text = CoinManager.Instance.Coins.ToString();
-        ManualSingletonMono<UIManager>.Instance.diamonTxt.text = CoinManager.Instance.Diamons.ToString();
-        ManualSingletonMono<UIManager>.Instance.crackTxt.text = CoinManager.Instance.Cracks.ToString();
+        UIManager.Instance.coinTxt.text = CoinManager.Instance.Coins.ToString();
+        UIManager.Instance.diamonTxt.text = CoinManager.Instance.Diamons.ToString();
+        UIManager.Instance.crackTxt.text = CoinManager.Instance.Cracks.ToString();
     }
 
     private void ReadWeaponDatabase()

@@ -231,9 +231,9 @@ public class WebService : MonoBehaviour {
                 CoinManager.Instance.AddDiamons(int.Parse(head["value"]));
             }
             
-            if (ManualSingletonMono<UIManager>.Instance != null)
+            if (UIManager.Instance != null)
             {
-                ManualSingletonMono<UIManager>.Instance.UpdateCoin();
+                UIManager.Instance.UpdateCoin();
             }
         }
         else
