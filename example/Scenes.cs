@@ -119,7 +119,7 @@ public static class Scenes
         factory.gridFactory.prefabs = Enumerable.Range(0, guns).Select(i => Prefab(prefabs, "Net" + i, "Untagged")).ToArray();
         factory.bulletFactory.prefabs = Enumerable.Range(0, guns).Select(i =>
         {
-            GameObject bullet = Prefab(prefabs, "Bullet" + i, Tags.BULLEt, typeof(Rigidbody2D), typeof(BulletView));
+            GameObject bullet = Prefab(prefabs, "Bullet" + i, Tags.BULLET, typeof(Rigidbody2D), typeof(BulletView));
             Kit.Apply(bullet.GetComponent<BulletView>(), data["BulletView"][i]).gridBullet = factory.gridFactory.prefabs[i];
             return bullet;
         }).ToArray();

@@ -92,7 +92,7 @@ public class BulletView : MonoBehaviour
             // directly.
             FactoryController.Instance.bulletFactory.DespawnBullet(this.gameObject);
         }
-        else if (collision.CompareTag("Boss"))
+        else if (collision.CompareTag(Tags.BOSS))
         {
             FactoryController.Instance.gridFactory.SpawnGrid(idBullet, this.transform);       
             collision.GetComponent<BossView>().CaculateHeathyOfBoss(StoreUIManager.Instance.weaponDatabase.weaponList[FishManager.Instance.currentGun].GetTrueDamage());

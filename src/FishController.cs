@@ -58,7 +58,7 @@ public class FishController : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        if (collision.CompareTag(Tags.BULLEt) && stateFish == FishState.SWIMING)
+        if (collision.CompareTag(Tags.BULLET) && stateFish == FishState.SWIMING)
         {
             CaculateHeathyOfFish(StoreUIManager.Instance.weaponDatabase.weaponList[FishManager.Instance.currentGun].GetTrueDamage());
         }

@@ -62,7 +62,7 @@ public static class GunId
 public static class Tags
 {
     public static readonly string GUN = "Gun";
-    public static readonly string BULLEt = "Bullet";
+    public static readonly string BULLET = "Bullet";
     public static readonly string ENEMY = "Enemy";
     public static readonly string FISH = "Fish";
     public static readonly string EASYFISH = "EasyFish";

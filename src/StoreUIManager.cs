@@ -129,7 +129,7 @@ public class StoreUIManager : MonoBehaviour
     #region STORE MANAGE
     public void CoinUpgradePower()
     {
-        if (selectedWeapon != null && CoinManager.Instance.Coins >= selectedWeapon.upgradePowerCoin && selectedWeapon.powerLevel < 20)
+        if (selectedWeapon != null && CoinManager.Instance.Coins >= selectedWeapon.upgradePowerCoin && selectedWeapon.powerLevel < Weapon.MAX_POWER_LEVEL)
         {
             CoinManager.Instance.RemoveCoins(selectedWeapon.upgradePowerCoin);
             selectedWeapon.powerLevel++;
@@ -143,7 +143,7 @@ public class StoreUIManager : MonoBehaviour
 
     public void DiamondUpgradePower()
     {
-        if (selectedWeapon != null && CoinManager.Instance.Diamons >= selectedWeapon.upgradePowerDiamond && selectedWeapon.powerLevel < 20)
+        if (selectedWeapon != null && CoinManager.Instance.Diamons >= selectedWeapon.upgradePowerDiamond && selectedWeapon.powerLevel < Weapon.MAX_POWER_LEVEL)
         {
             CoinManager.Instance.RemoveDiamons(selectedWeapon.upgradePowerDiamond);
             selectedWeapon.powerLevel++;
@@ -157,7 +157,7 @@ public class StoreUIManager : MonoBehaviour
 
     public void CrackUpgradePower()
     {
-        if (selectedWeapon != null && CoinManager.Instance.Cracks >= selectedWeapon.upgradePowerCrack && selectedWeapon.powerLevel < 20)
+        if (selectedWeapon != null && CoinManager.Instance.Cracks >= selectedWeapon.upgradePowerCrack && selectedWeapon.powerLevel < Weapon.MAX_POWER_LEVEL)
         {
             CoinManager.Instance.RemoveCracks(selectedWeapon.upgradePowerCrack);
             selectedWeapon.powerLevel++;
@@ -171,7 +171,7 @@ public class StoreUIManager : MonoBehaviour
 
     public void CoinUpgradeSpeed()
     {
-        if (selectedWeapon != null && CoinManager.Instance.Coins >= selectedWeapon.upgradeSpeedCoin && selectedWeapon.speedLevel < 10)
+        if (selectedWeapon != null && CoinManager.Instance.Coins >= selectedWeapon.upgradeSpeedCoin && selectedWeapon.speedLevel < Weapon.MAX_SPEED_LEVEL)
         {
             CoinManager.Instance.RemoveCoins(selectedWeapon.upgradeSpeedCoin);
             selectedWeapon.speedLevel++;
@@ -185,7 +185,7 @@ public class StoreUIManager : MonoBehaviour
 
     public void DiamondUpgradeSpeed()
     {
-        if (selectedWeapon != null && CoinManager.Instance.Diamons >= selectedWeapon.upgradeSpeedDiamond && selectedWeapon.speedLevel < 10)
+        if (selectedWeapon != null && CoinManager.Instance.Diamons >= selectedWeapon.upgradeSpeedDiamond && selectedWeapon.speedLevel < Weapon.MAX_SPEED_LEVEL)
         {
             CoinManager.Instance.RemoveDiamons(selectedWeapon.upgradeSpeedDiamond);
             selectedWeapon.speedLevel++;
@@ -199,7 +199,7 @@ public class StoreUIManager : MonoBehaviour
 
     public void CrackUpgradeSpeed()
     {
-        if (selectedWeapon != null && CoinManager.Instance.Cracks >= selectedWeapon.upgradeSpeedCrack && selectedWeapon.speedLevel < 10)
+        if (selectedWeapon != null && CoinManager.Instance.Cracks >= selectedWeapon.upgradeSpeedCrack && selectedWeapon.speedLevel < Weapon.MAX_SPEED_LEVEL)
         {
             CoinManager.Instance.RemoveCracks(selectedWeapon.upgradeSpeedCrack);
             selectedWeapon.speedLevel++;
