@@ -133,7 +133,7 @@ public class AdmobManager : MonoBehaviour
 
             FishManager.Instance.taskSystem.numDailyGift += 1;
             FishManager.Instance.SaveAllTask();
-            var tmp = GameObject.FindGameObjectWithTag("DailySpin").gameObject.GetComponent<DailySpinPopup>();
+            var tmp = GameObject.FindGameObjectWithTag("DailySpin").GetComponent<DailySpinPopup>();
             tmp.LoadTicket();
 
             btnOk = new ButtonOption();

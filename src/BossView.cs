@@ -144,7 +144,7 @@ public class BossView : MonoBehaviour
             }
             else if (FishManager.Instance.currentFairyInUse == 0)
             {
-                damage -= (float)((0.25) * damage);
+                damage -= (float)(0.25 * damage);
             }
             else if (FishManager.Instance.currentFairyInUse == 5)
             {

@@ -28,7 +28,7 @@ public class ChargePopup : PopupBase
                 PopupManager.Instance.HidePopup();
                 CoinManager.Instance.AddCoins(2000);
                 CoinManager.Instance.RemoveDiamons(100);
-                btnOk = btnOk = new ButtonOption();
+                btnOk = new ButtonOption();
                 btnOk.ButtonName = TextManager.instance.btnDone;
                 btnOk.ButtonOnClick = delegate ()
                 {
@@ -40,7 +40,7 @@ public class ChargePopup : PopupBase
             else
             {
                 PopupManager.Instance.HidePopup();
-                btnOk = btnOk = new ButtonOption();
+                btnOk = new ButtonOption();
                 btnOk.ButtonName = TextManager.instance.btnDone;
                 btnOk.ButtonOnClick = delegate ()
                 {
@@ -77,7 +77,7 @@ public class ChargePopup : PopupBase
                 PopupManager.Instance.HidePopup();
                 CoinManager.Instance.AddCoins(5000);
                 CoinManager.Instance.RemoveDiamons(200);
-                btnOk = btnOk = new ButtonOption();
+                btnOk = new ButtonOption();
                 btnOk.ButtonName = TextManager.instance.btnDone;
                 btnOk.ButtonOnClick = delegate ()
                 {
@@ -89,7 +89,7 @@ public class ChargePopup : PopupBase
             else
             {
                 PopupManager.Instance.HidePopup();
-                btnOk = btnOk = new ButtonOption();
+                btnOk = new ButtonOption();
                 btnOk.ButtonName = TextManager.instance.btnDone;
                 btnOk.ButtonOnClick = delegate ()
                 {
@@ -126,7 +126,7 @@ public class ChargePopup : PopupBase
                 PopupManager.Instance.HidePopup();
                 CoinManager.Instance.AddCoins(11000);
                 CoinManager.Instance.RemoveDiamons(400);
-                btnOk = btnOk = new ButtonOption();
+                btnOk = new ButtonOption();
                 btnOk.ButtonName = TextManager.instance.btnDone;
                 btnOk.ButtonOnClick = delegate ()
                 {
@@ -138,7 +138,7 @@ public class ChargePopup : PopupBase
             else
             {
                 PopupManager.Instance.HidePopup();
-                btnOk = btnOk = new ButtonOption();
+                btnOk = new ButtonOption();
                 btnOk.ButtonName = TextManager.instance.btnDone;
                 btnOk.ButtonOnClick = delegate ()
                 {
@@ -175,7 +175,7 @@ public class ChargePopup : PopupBase
                 PopupManager.Instance.HidePopup();
                 CoinManager.Instance.AddCoins(14000);
                 CoinManager.Instance.RemoveDiamons(500);
-                btnOk = btnOk = new ButtonOption();
+                btnOk = new ButtonOption();
                 btnOk.ButtonName = TextManager.instance.btnDone;
                 btnOk.ButtonOnClick = delegate ()
                 {
@@ -187,7 +187,7 @@ public class ChargePopup : PopupBase
             else
             {
                 PopupManager.Instance.HidePopup();
-                btnOk = btnOk = new ButtonOption();
+                btnOk = new ButtonOption();
                 btnOk.ButtonName = TextManager.instance.btnDone;
                 btnOk.ButtonOnClick = delegate ()
                 {

@@ -130,7 +130,7 @@ public class FishManager : ManualSingletonMono<FishManager>
             typeSpin = type.none;
             timeSpinDaily -= Time.deltaTime;
             minuteSpin = (int)timeSpinDaily / 60;
-            secondSpin = ((int)timeSpinDaily % 60);
+            secondSpin = (int)timeSpinDaily % 60;
 
             if (secondSpin <= 0 && minuteSpin <= 0)
             {
@@ -288,7 +288,7 @@ public class FishManager : ManualSingletonMono<FishManager>
 
             script.fishImg.sprite = SpriteManager.Instance.listQuestMain[task.id];
 
-            script.percentImg.fillAmount = ((float)task.percentDone) / ((float)task.requirementFish);
+            script.percentImg.fillAmount = (float)task.percentDone / task.requirementFish;
 
             script.percentTxt.text = task.percentDone + "/" + task.requirementFish;
             script.coinTxt.text = task.numCoin + "";
@@ -339,7 +339,7 @@ public class FishManager : ManualSingletonMono<FishManager>
 
             script.infoMainTxt.text = TextManager.instance.questDailyList[task.id];
 
-            script.percentImg.fillAmount = ((float)task.percentDone) / ((float)task.requirementFish);
+            script.percentImg.fillAmount = (float)task.percentDone / task.requirementFish;
 
             script.percentTxt.text = task.percentDone + "/" + task.requirementFish;
 
