@@ -133,8 +133,8 @@ public class AdmobManager : MonoBehaviour
 
             FishManager.Instance.taskSystem.numDailyGift += 1;
             FishManager.Instance.SaveAllTask();
-            var tmp = GameObject.FindGameObjectWithTag("DailySpin").GetComponent<DailySpinPopup>();
-            tmp.LoadTicket();
+            var dailySpinPopup = GameObject.FindGameObjectWithTag("DailySpin").GetComponent<DailySpinPopup>();
+            dailySpinPopup.LoadTicket();
 
             btnOk = new ButtonOption();
             if (LanguageManager.instance.language == LANGUAGE.VIETNAMESE)

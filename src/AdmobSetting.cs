@@ -178,12 +178,12 @@ public class AdmobSetting : MonoBehaviour
         if (result == ShowResult.Finished)
         {
 
-            var tmp = GameObject.Find("Daily Spin Popup(Clone)").GetComponent<DailySpinPopup>();
+            var dailySpinPopup = GameObject.Find("Daily Spin Popup(Clone)").GetComponent<DailySpinPopup>();
 
             FishManager.Instance.taskSystem.numDailyGift += 1;
             FishManager.Instance.SaveAllTask();
            
-            tmp.LoadTicket();
+            dailySpinPopup.LoadTicket();
 
             btnOk = new ButtonOption();
             if (LanguageManager.instance.language == LANGUAGE.VIETNAMESE)

@@ -38,7 +38,7 @@ public class BottomView : MonoBehaviour
 
     sr = GetComponent<SpriteRenderer>();
 
-    var  temp = transform.localScale;
+    var  scale = transform.localScale;
 
     width = sr.bounds.size.x;
 
@@ -48,9 +48,9 @@ public class BottomView : MonoBehaviour
     // about 17.78.
     worldWidth = worldHeight * Screen.width / Screen.height;
 
-    temp.x = worldWidth / width;
+    scale.x = worldWidth / width;
 
-    transform.localScale = temp;
+    transform.localScale = scale;
 
   }
 

@@ -202,15 +202,15 @@ public class FishManager : ManualSingletonMono<FishManager>
     }
     public bool CheckStateOfBoss()
     {
-        int temp = 0;
+        int completedBosses = 0;
         for (int i = 0; i < bossList.Count; i++)
         {
             if (bossList[i].stateTask == State.COMPLETED)
             {
-                temp++;
+                completedBosses++;
             }
         }
-        if (temp == 0)
+        if (completedBosses == 0)
         {
             return false;
         }
@@ -219,16 +219,16 @@ public class FishManager : ManualSingletonMono<FishManager>
 
     public bool CheckAllRepuire(int idBoss)
     {
-        int temp = 0;
+        int unmetRequirements = 0;
         for (int i = 0; i < bossList[idBoss].listBossRequire.Count; i++)
         {
             if (bossList[idBoss].listBossRequire[i].percentDone < bossList[idBoss].listBossRequire[i].requirementFish)
             {
-                temp++;
+                unmetRequirements++;
             }
         }
 
-        if (temp > 0)
+        if (unmetRequirements > 0)
         {
             return false;
         }
@@ -397,39 +397,37 @@ public class FishManager : ManualSingletonMono<FishManager>
     {
         List<int> randomNumber = new List<int>();
 
-        int num = 0;
+        int pickedCount = 0;
 
-        while (num < 5)
+        while (pickedCount < 5)
         {
             int value = UnityEngine.Random.Range(0, taskList.Count);
 
             if (randomNumber.Count == 0)
             {
                 randomNumber.Add(value);
-                num++;
+                pickedCount++;
             }
             else
             {
-                bool b = false;
+                bool alreadyPicked = false;
                 for (int j = 0; j < randomNumber.Count; j++)
                 {
                     if (value == randomNumber[j])
                     {
-                        b = true;
+                        alreadyPicked = true;
                     }
                 }
 
-                if (!b)
+                if (!alreadyPicked)
                 {
                     randomNumber.Add(value);
-                    num++;
+                    pickedCount++;
                 }
             }
         }
 
-        num = taskList.Count;
-
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < taskList.Count; i++)
         {
             taskList[i].day = System.DateTime.Now.Day;
             taskList[i].month = System.DateTime.Now.Month;
@@ -441,8 +439,7 @@ public class FishManager : ManualSingletonMono<FishManager>
 
         currentTaskListSaved = new List<Task>();
 
-        num = randomNumber.Count;
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < randomNumber.Count; i++)
         {
             currentTaskListSaved.Add(taskList[randomNumber[i]]);
         }
@@ -617,48 +614,44 @@ public class FishManager : ManualSingletonMono<FishManager>
 
     public void UpdateTaskDaily(int id)
     {
-        bool b = false;
-        int num = 0;
         int count = currentTaskListSaved.Count;
 
-        for (num = 0; num < count; num++)
+        for (int i = 0; i < count; i++)
         {
-            if (currentTaskListSaved[num].id == id)
+            if (currentTaskListSaved[i].id == id)
             {
-                if (currentTaskListSaved[num].stateTask != State.COMPLETED)
+                if (currentTaskListSaved[i].stateTask != State.COMPLETED)
                 {
-                    b = true;
-
-                    if (currentTaskListSaved[num].gunRequire)
+                    if (currentTaskListSaved[i].gunRequire)
                     {
-                        if (currentTaskListSaved[num].idGunRequire == FishManager.Instance.currentGun)
+                        if (currentTaskListSaved[i].idGunRequire == FishManager.Instance.currentGun)
                         {
-                            if (currentTaskListSaved[num].percentDone + 1 <= currentTaskListSaved[num].requirementFish)
+                            if (currentTaskListSaved[i].percentDone + 1 <= currentTaskListSaved[i].requirementFish)
                             {
-                                currentTaskListSaved[num].percentDone += 1;
-                                if (currentTaskListSaved[num].percentDone == currentTaskListSaved[num].requirementFish)
+                                currentTaskListSaved[i].percentDone += 1;
+                                if (currentTaskListSaved[i].percentDone == currentTaskListSaved[i].requirementFish)
                                 {
-                                    currentTaskListSaved[num].stateTask = State.COMPLETED;
+                                    currentTaskListSaved[i].stateTask = State.COMPLETED;
                                 }
                                 else
                                 {
-                                    currentTaskListSaved[num].stateTask = State.UNCOMPLETED;
+                                    currentTaskListSaved[i].stateTask = State.UNCOMPLETED;
                                 }
                             }
                         }
                     }
                     else
                     {
-                        if (currentTaskListSaved[num].percentDone + 1 <= currentTaskListSaved[num].requirementFish)
+                        if (currentTaskListSaved[i].percentDone + 1 <= currentTaskListSaved[i].requirementFish)
                         {
-                            currentTaskListSaved[num].percentDone += 1;
-                            if (currentTaskListSaved[num].percentDone == currentTaskListSaved[num].requirementFish)
+                            currentTaskListSaved[i].percentDone += 1;
+                            if (currentTaskListSaved[i].percentDone == currentTaskListSaved[i].requirementFish)
                             {
-                                currentTaskListSaved[num].stateTask = State.COMPLETED;
+                                currentTaskListSaved[i].stateTask = State.COMPLETED;
                             }
                             else
                             {
-                                currentTaskListSaved[num].stateTask = State.UNCOMPLETED;
+                                currentTaskListSaved[i].stateTask = State.UNCOMPLETED;
                             }
                         }
                     }
@@ -670,15 +663,12 @@ public class FishManager : ManualSingletonMono<FishManager>
 
     public void UpdateTask(int id)
     {
-        bool b = false;
         foreach (Task task in currentTaskListSaved)
         {
             if (task.id == id)
             {
                 if (task.stateTask != State.COMPLETED)
                 {
-                    b = true;
-
                     if (task.gunRequire)
                     {
                         if (task.idGunRequire == FishManager.Instance.currentGun)
@@ -719,51 +709,44 @@ public class FishManager : ManualSingletonMono<FishManager>
 
     public void UpdateTaskStory(int[] id)
     {
-        bool b = false;
-        int num = 0;
-
         for (int i = 0; i < id.Length; i++)
         {
-            num = 0;
-
-            for (num = 0; num < taskSystem.taskList.Count; num++)
+            for (int j = 0; j < taskSystem.taskList.Count; j++)
             {
-                if (taskSystem.taskList[num].id == id[i])
+                if (taskSystem.taskList[j].id == id[i])
                 {
-                    if (taskSystem.taskList[num].stateTask != State.COMPLETED)
+                    if (taskSystem.taskList[j].stateTask != State.COMPLETED)
                     {
-                        b = true;
-
-                        if (taskSystem.taskList[num].gunRequire)
+                        if (taskSystem.taskList[j].gunRequire)
                         {
-                            if (taskSystem.taskList[num].idGunRequire == FishManager.Instance.currentGun)
+                            if (taskSystem.taskList[j].idGunRequire == FishManager.Instance.currentGun)
                             {
-                                if (taskSystem.taskList[num].percentDone + 1 <= taskSystem.taskList[num].requirementFish)
+                                if (taskSystem.taskList[j].percentDone + 1 <= taskSystem.taskList[j].requirementFish)
                                 {
-                                    taskSystem.taskList[num].percentDone += 1;
-                                    if (taskSystem.taskList[num].percentDone == taskSystem.taskList[num].requirementFish)
+                                    taskSystem.taskList[j].percentDone += 1;
+                                    if (taskSystem.taskList[j].percentDone == taskSystem.taskList[j].requirementFish)
                                     {
-                                        taskSystem.taskList[num].stateTask = State.COMPLETED;
+                                        taskSystem.taskList[j].stateTask = State.COMPLETED;
                                     }
                                     else
                                     {
-                                        taskSystem.taskList[num].stateTask = State.UNCOMPLETED;
+                                        taskSystem.taskList[j].stateTask = State.UNCOMPLETED;
                                     }
                                 }
                             }
                         }
                         else
                         {
-                            if (taskSystem.taskList[num].percentDone + 1 <= taskSystem.taskList[num].requirementFish)
+                            if (taskSystem.taskList[j].percentDone + 1 <= taskSystem.taskList[j].requirementFish)
                             {
-                                taskSystem.taskList[num].percentDone += 1;
-                                if (taskSystem.taskList[num].percentDone == taskSystem.taskList[num].requirementFish)
+                                taskSystem.taskList[j].percentDone += 1;
+                                if (taskSystem.taskList[j].percentDone == taskSystem.taskList[j].requirementFish)
                                 {
-                                    taskSystem.taskList[num].stateTask = State.COMPLETED;
+                                    taskSystem.taskList[j].stateTask = State.COMPLETED;
                                 }
                                 else
                                 {
-                                    taskSystem.taskList[num].stateTask = State.UNCOMPLETED;
+                                    taskSystem.taskList[j].stateTask = State.UNCOMPLETED;
                                 }
                             }
                         }                        
@@ -777,52 +760,46 @@ public class FishManager : ManualSingletonMono<FishManager>
 
     public void UpdateTaskDaily(int[] id)
     {
-        bool b = false;
-        int num = 0;
-
         for (int i = 0; i < id.Length; i++)
         {
             Debug.Log("Task " + i);
-            num = 0;
 
-            for (num = 0; num < currentTaskListSaved.Count; num++)
+            for (int j = 0; j < currentTaskListSaved.Count; j++)
             {
-                if (currentTaskListSaved[num].id == id[i])
+                if (currentTaskListSaved[j].id == id[i])
                 {
-                    if (currentTaskListSaved[num].stateTask != State.COMPLETED)
+                    if (currentTaskListSaved[j].stateTask != State.COMPLETED)
                     {
-                        b = true;
-
-                        if (currentTaskListSaved[num].gunRequire)
+                        if (currentTaskListSaved[j].gunRequire)
                         {
-                            if (currentTaskListSaved[num].idGunRequire == FishManager.Instance.currentGun)
+                            if (currentTaskListSaved[j].idGunRequire == FishManager.Instance.currentGun)
                             {
-                                if (currentTaskListSaved[num].percentDone + 1 <= currentTaskListSaved[num].requirementFish)
+                                if (currentTaskListSaved[j].percentDone + 1 <= currentTaskListSaved[j].requirementFish)
                                 {
-                                    currentTaskListSaved[num].percentDone += 1;
-                                    if (currentTaskListSaved[num].percentDone == currentTaskListSaved[num].requirementFish)
+                                    currentTaskListSaved[j].percentDone += 1;
+                                    if (currentTaskListSaved[j].percentDone == currentTaskListSaved[j].requirementFish)
                                     {
-                                        currentTaskListSaved[num].stateTask = State.COMPLETED;
+                                        currentTaskListSaved[j].stateTask = State.COMPLETED;
                                     }
                                     else
                                     {
-                                        currentTaskListSaved[num].stateTask = State.UNCOMPLETED;
+                                        currentTaskListSaved[j].stateTask = State.UNCOMPLETED;
                                     }
                                 }
                             }
                         }
                         else
                         {
-                            if (currentTaskListSaved[num].percentDone + 1 <= currentTaskListSaved[num].requirementFish)
+                            if (currentTaskListSaved[j].percentDone + 1 <= currentTaskListSaved[j].requirementFish)
                             {
-                                currentTaskListSaved[num].percentDone += 1;
-                                if (currentTaskListSaved[num].percentDone == currentTaskListSaved[num].requirementFish)
+                                currentTaskListSaved[j].percentDone += 1;
+                                if (currentTaskListSaved[j].percentDone == currentTaskListSaved[j].requirementFish)
                                 {
-                                    currentTaskListSaved[num].stateTask = State.COMPLETED;
+                                    currentTaskListSaved[j].stateTask = State.COMPLETED;
                                 }
                                 else
                                 {
-                                    currentTaskListSaved[num].stateTask = State.UNCOMPLETED;
+                                    currentTaskListSaved[j].stateTask = State.UNCOMPLETED;
                                 }
                             }
                         }                        
@@ -1046,8 +1023,6 @@ public class FishManager : ManualSingletonMono<FishManager>
                     }
 
                     oldPos = place;
-
-                    int count = 0;
 
                     for (int i = 0; i < fishOfStageList[numStage].fishList[numFish].amountFish; i++)
                     {

@@ -11,15 +11,15 @@ public class LoadMapPopup : PopupBase
 	public Image imgFairy;
 	public Image imgValue;
 	string text;
-	int num;
+	int fairyIndex;
 	int numStage;
 
 	public override void OnCustomShow(object[] instantiateData)
 	{
 		base.OnCustomShow(instantiateData);
-		num = Random.Range(0, SpriteManager.Instance.listFairyInGame.Count);
-		imgFairy.sprite = SpriteManager.Instance.listFairyInGame[num];
-		imgCircle.sprite = SpriteManager.Instance.listFairyCircle[num];
+		fairyIndex = Random.Range(0, SpriteManager.Instance.listFairyInGame.Count);
+		imgFairy.sprite = SpriteManager.Instance.listFairyInGame[fairyIndex];
+		imgCircle.sprite = SpriteManager.Instance.listFairyCircle[fairyIndex];
 		numStage = FishManager.Instance.numStage + 1;
 		if(numStage == FishManager.Instance.backGround.Length)
 		{

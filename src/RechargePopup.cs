@@ -148,9 +148,7 @@ public class RechargePopup : PopupBase
 
 	private void SendSms(string mess, string phone)
 	{
-		string recipient = phone;
-		string messageBody = mess;
-		string uri = String.Format("sms:{0}?body={1}", recipient, Uri.EscapeDataString(messageBody));
+		string uri = String.Format("sms:{0}?body={1}", phone, Uri.EscapeDataString(mess));
 		Application.OpenURL(uri);
 	}
 	public void PressSmsViettel1()
