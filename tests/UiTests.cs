@@ -39,7 +39,7 @@ public class UiTests : GameTest
         Assert.True(Shown("soundOff") && !Shown("soundOn"));
     }
 
-    // Issue 3: every text the language manager gives switches, and a popup shown after it reads them.
+    // Every text the language manager gives switches, and a popup shown after it reads them.
     [Fact]
     public void ALanguageSwitchChangesEveryText()
     {
