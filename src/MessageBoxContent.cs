@@ -29,7 +29,7 @@ public class MessageBoxContent : MonoBehaviour
     {
         titleTxt.text = title;
         contentTxt.text = content;
-        if (buttonOptions == null || buttonOptions?.Length == 0)
+        if (buttonOptions == null || buttonOptions.Length == 0)
         {
             buttons[0].gameObject.SetActive(true);
             buttons[0].onClick.RemoveAllListeners();
