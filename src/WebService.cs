@@ -296,16 +296,7 @@ public class WebService : MonoBehaviour {
 
         #region WaitForLateFrame
         string rawValues = string.Empty;
-        System.Net.HttpWebResponse response;
-        try
-        {
-            response = request.GetResponse() as System.Net.HttpWebResponse;
-        }
-        catch (WebException e) when (e.Response != null)
-        {
-            response = e.Response as System.Net.HttpWebResponse;
-        }
-        using (var res = response)
+        using (var res = GetResponse(request))
         {
             var reader = new StreamReader(res.GetResponseStream());
             rawValues += reader.ReadToEnd();
@@ -336,6 +327,19 @@ public class WebService : MonoBehaviour {
         #endregion
     }
 
+    // An error answer still carries the server's JSON, so it is read like any other.
+    static System.Net.HttpWebResponse GetResponse(HttpWebRequest request)
+    {
+        try
+        {
+            return request.GetResponse() as System.Net.HttpWebResponse;
+        }
+        catch (WebException e) when (e.Response != null)
+        {
+            return e.Response as System.Net.HttpWebResponse;
+        }
+    }
+
     public void GetTempValue()
     {
         HttpWebRequest request = (HttpWebRequest)WebRequest.Create(mineGold);
@@ -355,16 +359,7 @@ public class WebService : MonoBehaviour {
 
         #region WaitForLateFrame
         string rawValues = string.Empty;
-        System.Net.HttpWebResponse response;
-        try
-        {
-            response = request.GetResponse() as System.Net.HttpWebResponse;
-        }
-        catch (WebException e) when (e.Response != null)
-        {
-            response = e.Response as System.Net.HttpWebResponse;
-        }
-        using (var res = response)
+        using (var res = GetResponse(request))
         {
             var reader = new StreamReader(res.GetResponseStream());
             rawValues += reader.ReadToEnd();
@@ -393,16 +388,7 @@ public class WebService : MonoBehaviour {
 
         #region WaitForLateFrame
         string rawValues = string.Empty;
-        System.Net.HttpWebResponse response;
-        try
-        {
-            response = request.GetResponse() as System.Net.HttpWebResponse;
-        }
-        catch (WebException e) when (e.Response != null)
-        {
-            response = e.Response as System.Net.HttpWebResponse;
-        }
-        using (var res = response)
+        using (var res = GetResponse(request))
         {
             var reader = new StreamReader(res.GetResponseStream());
             rawValues += reader.ReadToEnd();
